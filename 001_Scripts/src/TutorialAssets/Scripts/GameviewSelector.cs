@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class GameviewSelector : MonoBehaviour
+{
+	public GameviewSelector()
+	{
+	}
+
+	public virtual void Main()
+	{
+	}
+
+}

@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+[Serializable]
+public class Demo : MonoBehaviour
+{
+	public Behaviour mouseLook;
+
+	public EasyTutorial tutorial;
+
+	public GameObject redButton;
+
+	public GameObject greenButton;
+
+	public GameObject alarm;
+
+	public GameObject cargoHolder;
+
+	public GameObject door;
+
+	public GameObject hatch;
+
+	public GameObject cargoPrefab;
+
+	public Text text;
+
+	public Button buttonRestart;
+
+	private int newCargoAmount;
+
+	private List<ConstantForce> cargo;
+
+	public Demo()
+	{
+		this.cargo = new List<ConstantForce>();
+	}
+
+	public virtual void Start()
+	{
+		if (cargoHolder)
+		{
+			for (int i = 0; i < cargoHolder.transform.childCount; i++)
+			{
+				this.cargo.Add((ConstantForce)cargoHolder.transform.GetChild(i).GetComponent(typeof(ConstantForce)));
+			}
+		}
+		mouseLook.enabled = false;
+	}
+
+	public virtual void Update()
+	{
+		if (tutorial.GetCurrentStepId() == 5)
+		{
+			mouseLook.enabled = true;
+			redButton.GetComponent<Collider>().enabled = true;
+		}
+		if (tutorial.GetCurrentStepId() > 5 && Input.GetMouseButtonDown(0))
+		{
+			RaycastHit raycastHit = default(RaycastHit);
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			if (Physics.Raycast(ray, out raycastHit))
+			{
+				if (raycastHit.collider == redButton.GetComponent<Collider>())
+				{
+					redButton.GetComponent<Collider>().enabled = false;
+					redButton.GetComponent<Animation>().enabled = true;
+					greenButton.GetComponent<Collider>().enabled = true;
+					tutorial.InvokeStep(6);
+					SuckingCargo(true);
+				}
+				if (raycastHit.collider == greenButton.GetComponent<Collider>())
+				{
+					greenButton.GetComponent<Collider>().enabled = false;
+					greenButton.GetComponent<Animation>().enabled = true;
+					SuckingCargo(false);
+					tutorial.SkipCurrentStep();
+					tutorial.GoToStep(12);
+				}
+			}
+		}
+		if (tutorial.GetCurrentStepId() == 11)
+		{
+			greenButton.SetActive(true);
+		}
+		if (tutorial.GetCurrentStepId() > 13)
+		{
+			buttonRestart.gameObject.SetActive(true);
+		}
+	}
+
+	public virtual void SuckingCargo(bool enable)
+	{
+		if (enable)
+		{
+			door.GetComponent<Animation>().enabled = enable;
+		}
+		else if (!(door.GetComponent<Animation>()[door.GetComponent<Animation>().clip.name].speed <= 0))
+		{
+			door.GetComponent<Animation>()[door.GetComponent<Animation>().clip.name].speed = -1;
+			door.GetComponent<Animation>()[door.GetComponent<Animation>().clip.name].time = door.GetComponent<Animation>().GetComponent<Animation>()[door.GetComponent<Animation>().clip.name].length;
+			door.GetComponent<Animation>().Play(door.GetComponent<Animation>().clip.name);
+		}
+
+		{
+			door.GetComponent<AudioSource>().enabled = enable;
+			alarm.SetActive(enable);
+			for (int num = 0; num < this.cargo.Count; num++)
+			{
+				this.cargo[num].enabled = enable;
+				this.cargo[num].GetComponent<Rigidbody>().useGravity = !enable;
+			}
+		}
+	}
+
+	public virtual void GenerateCargo()
+	{
+		GameObject gameObject = null;
+		gameObject = Instantiate(cargoPrefab, hatch.transform.position, cargoPrefab.transform.rotation);
+		gameObject.transform.SetParent(this.cargoHolder.transform);
+		this.cargo.Add((ConstantForce)gameObject.GetComponent(typeof(ConstantForce)));
+		newCargoAmount++;
+		if (text)
+			text.text = "Added cargo amount:  " + newCargoAmount.ToString();
+		if (newCargoAmount >= 5 && tutorial.GetCurrentStepId() < 6)
+		{
+			tutorial.GoToStep(5);
+		}
+	}
+
+	public virtual void Restart()
+	{
+		Application.LoadLevel(Application.loadedLevel);
+	}
+
+	public virtual void Main()
+	{
+
+	}
+}

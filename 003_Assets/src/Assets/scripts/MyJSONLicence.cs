@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MyJSONLicence
+{
+	public string order_id;
+}
