@@ -31,6 +31,11 @@ namespace UnityEngine
 		public Transform transform { get { return transformValue; } }
 		public bool activeSelf { get { return activeSelfValue; } }
 
+		public bool CompareTag(string tag)
+		{
+			return this.tag == tag;
+		}
+
 		internal bool activeInHierarchy
 		{
 			get { return activeSelfValue && (transformValue.parentValue == null || transformValue.parentValue.gameObject.activeInHierarchy); }

@@ -176,6 +176,23 @@ namespace UnityEngine
 			return (float)d;
 		}
 
+		internal static Quaternion FromToRotation(Vector3 from, Vector3 to)
+		{
+			Vector3 a = from.normalized, b = to.normalized;
+			float dot = Vector3.Dot(a, b);
+			if (dot < -0.99999f)
+			{
+				Vector3 axis = Vector3.Cross(Vector3.right, a);
+				if (axis.magnitude < 1e-5f)
+					axis = Vector3.Cross(Vector3.up, a);
+				return AngleAxis(180f, axis);
+			}
+			Vector3 c = Vector3.Cross(a, b);
+			var q = new Quaternion(c.x, c.y, c.z, 1f + dot);
+			float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+		}
+
 		public static Quaternion LookRotation(Vector3 forward)
 		{
 			Vector3 f = forward.normalized;

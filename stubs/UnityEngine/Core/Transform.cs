@@ -84,9 +84,23 @@ namespace UnityEngine
 			set { localRotation = Quaternion.FromEuler(value); }
 		}
 
-		public Vector3 forward { get { return Quaternion.Rotate(rotation, Vector3.forward); } }
-		public Vector3 right { get { return Quaternion.Rotate(rotation, Vector3.right); } }
-		public Vector3 up { get { return Quaternion.Rotate(rotation, Vector3.up); } }
+		public Vector3 forward
+		{
+			get { return Quaternion.Rotate(rotation, Vector3.forward); }
+			set { rotation = Quaternion.LookRotation(value); }
+		}
+
+		public Vector3 right
+		{
+			get { return Quaternion.Rotate(rotation, Vector3.right); }
+			set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
+		}
+
+		public Vector3 up
+		{
+			get { return Quaternion.Rotate(rotation, Vector3.up); }
+			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
+		}
 
 		public Vector3 TransformDirection(Vector3 direction)
 		{
