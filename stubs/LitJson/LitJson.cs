@@ -1,0 +1,4 @@
+// Stand-in for LitJson (the game only names the namespace).
+namespace LitJson
+{
+}

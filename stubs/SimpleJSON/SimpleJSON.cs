@@ -1,0 +1,4 @@
+// Stand-in for SimpleJSON (the game only names the namespace).
+namespace SimpleJSON
+{
+}
