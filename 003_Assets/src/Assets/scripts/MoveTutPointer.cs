@@ -70,16 +70,16 @@ public class MoveTutPointer : MonoBehaviour
 	}
 
 
-	public void MovePointerTo (GameObject destinationGO,Vector3 aStartPos, float speed, bool isUI, bool repeat)
+	public void MovePointerTo (GameObject destinationGO,Vector3 aStartPos, float _pointerSpeed, bool _autoMove, bool _canClick)
 	{
 		print ("move pointer called");
 		newStart = true;
 		GetComponent<CanvasGroup> ().alpha = 1;
 		receivedDestination = destinationGO;
-		receivedSpeed = speed;
-		receivedisUI = isUI;
+		receivedSpeed = _pointerSpeed;
+		receivedisUI = _autoMove;
 		receivedStart = aStartPos;
-		receivedRepeat = repeat;
+		receivedRepeat = _canClick;
 
 		transform.position = aStartPos;
 		GetComponent<CanvasGroup> ().alpha = 1;

@@ -513,7 +513,7 @@ public class SceneManagement : MonoBehaviour
 				if( gManager.GetComponent<GameManager>().saveFolder != "CustomLevels"){
 
 					if(theTeleporter){
-						theTeleporter.GetComponent<TeleportStateSave>().LoadAll();
+						StartCoroutine(theTeleporter.GetComponent<TeleportStateSave>().LoadAll());
 					}
 
 					if(movingPlatformSaveHandler){

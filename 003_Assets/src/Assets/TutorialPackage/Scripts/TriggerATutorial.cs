@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using TUIOsharp;
 using TUIOsharp.DataProcessors;
 
-public class TriggerATutorial : MonoBehaviour {
+public partial class TriggerATutorial : MonoBehaviour {
 
 	public GameObject tutorialToStart;
 	public GameObject reserveRemove; //this is so I can decrease the available reserve on a prefab click button - for use with teaching machines

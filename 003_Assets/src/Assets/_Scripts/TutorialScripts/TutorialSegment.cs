@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 
 
-public class TutorialSegment : MonoBehaviour {
+public partial class TutorialSegment : MonoBehaviour {
 
 
 
