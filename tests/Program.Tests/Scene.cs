@@ -41,4 +41,26 @@ namespace Program.Tests
 			return Make(name, parent).AddComponent<T>();
 		}
 	}
+
+	// A test whose game talks to the web stand-in: the server runs on a free loopback port and the setting points
+	// the game's requests at it.
+	public abstract class WebTest : GameTest
+	{
+		protected readonly Server.WebStandIn server;
+		readonly string savedSetting;
+
+		protected WebTest()
+		{
+			server = Server.WebStandIn.Start();
+			savedSetting = Environment.GetEnvironmentVariable("PROGRAM_WEB_STANDIN");
+			Environment.SetEnvironmentVariable("PROGRAM_WEB_STANDIN", server.BaseUrl);
+		}
+
+		public override void Dispose()
+		{
+			Environment.SetEnvironmentVariable("PROGRAM_WEB_STANDIN", savedSetting);
+			server.Dispose();
+			base.Dispose();
+		}
+	}
 }
