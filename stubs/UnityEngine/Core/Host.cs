@@ -60,7 +60,11 @@ namespace UnityEngine.Hosting
 			Engine.holdLifecycle++;
 			try
 			{
-				return build();
+				T asset = build();
+				GameObject root = asset as GameObject ?? (asset as Component)?.gameObject;
+				if (root != null)
+					Cloner.Normalize(root);
+				return asset;
 			}
 			finally
 			{

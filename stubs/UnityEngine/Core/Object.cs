@@ -128,6 +128,7 @@ namespace UnityEngine
 				foreach (var pair in map)
 					if (pair.Key is Component && !(pair.Key is Transform))
 						CopyFields(pair.Key, pair.Value, map);
+				Normalize(copy);
 				copy.name = source.name + "(Clone)";
 				copy.transform.position = position;
 				copy.transform.rotation = rotation;
@@ -188,6 +189,45 @@ namespace UnityEngine
 					if (!engine && !Serializable(f.FieldType))
 						continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map, engine));
+				}
+			}
+		}
+
+		// What Unity's deserialisation leaves in a scene's or prefab's scripts: a serialized string that was never
+		// set is "", a list or array is empty, a serializable class has an instance.
+		internal static void Normalize(GameObject root)
+		{
+			foreach (Component c in root.components)
+				if (c is MonoBehaviour && !IsEngineType(c.GetType()))
+					NormalizeFields(c, 0);
+			foreach (Transform child in root.transform.children)
+				Normalize(child.gameObject);
+		}
+
+		static void NormalizeFields(object target, int depth)
+		{
+			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null))
+						continue;
+					Type ft = f.FieldType;
+					if (!Serializable(ft) || typeof(Object).IsAssignableFrom(ft) || ft.IsValueType)
+						continue;
+					object value = f.GetValue(target);
+					if (value == null)
+					{
+						if (ft == typeof(string))
+							value = "";
+						else if (ft.IsArray)
+							value = Array.CreateInstance(ft.GetElementType(), 0);
+						else if (depth < 7 && ft.GetConstructor(Type.EmptyTypes) != null)
+							value = Activator.CreateInstance(ft);
+						f.SetValue(target, value);
+					}
+					if (value != null && !(value is string) && !(value is IEnumerable) && depth < 7)
+						NormalizeFields(value, depth + 1);
 				}
 			}
 		}

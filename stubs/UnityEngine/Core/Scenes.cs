@@ -173,6 +173,9 @@ namespace UnityEngine.SceneManagement
 				SceneData.building = null;
 			}
 			foreach (GameObject go in Engine.objects.ToArray())
+				if (go.scene == scene && go.transform.parentValue == null && !go.destroyed)
+					Cloner.Normalize(go);
+			foreach (GameObject go in Engine.objects.ToArray())
 				if (go.scene == scene && go.transform.parentValue == null && go.activeSelf && !go.destroyed)
 					Engine.Activate(go);
 		}
