@@ -12,6 +12,7 @@ public static class Scenes
 	{
 		Host.RegisterScene("MainMenu", MainMenu);
 		Host.RegisterScene("LevelOne", () => Level("LevelOne"));
+		RegisterBlocks();
 	}
 
 	public static GameObject Make(string name, Transform parent = null, string tag = null, bool active = true)
@@ -59,8 +60,8 @@ public static class Scenes
 		return manager;
 	}
 
-	// The loading doors both scenes close and open.
-	static void Doors()
+	// The loading doors: open in the menu, closed when a level comes in (its start-up opens them).
+	static void Doors(bool closed)
 	{
 		LoadingDoor circle = Add<LoadingDoor>("LoadingCircle");
 		circle.ring = Make("Ring", circle.transform);
@@ -71,13 +72,14 @@ public static class Scenes
 			door.doorOpenPos = Make(half + "Open").transform;
 			door.doorClosedPos = Make(half + "Closed").transform;
 			door.text = Label(half + "Text", door.transform, "").gameObject;
+			door.isShowing = closed;
 		}
 	}
 
 	public static void MainMenu()
 	{
 		GameManager();
-		Doors();
+		Doors(false);
 		CurrentUserPanel user = Add<CurrentUserPanel>("CurrentUserPanel");
 		user.currenText = Label("CurrentUserName", user.transform, "").gameObject;
 		user.currentImage = Add<Image>("CurrentUserImage", user.transform).gameObject;
@@ -145,7 +147,7 @@ public static class Scenes
 		DragAndSnap snap = block.AddComponent<DragAndSnap>();
 		snap.blockType = blockType;
 		snap.mask = Host.Mask("Default");
-		block.AddComponent<BlockDraggable>().overThisPanel = parent.gameObject;
+		block.AddComponent<BlockDraggable>().overThisPanel = parent == null ? null : parent.gameObject;
 		Rect("SnapPos", rect, x, y - 40, 10, 10);
 		if (options.Length > 0)
 		{
@@ -155,6 +157,39 @@ public static class Scenes
 				dropdown.options.Add(new Dropdown.OptionData(option));
 		}
 		return block;
+	}
+
+	// The key-press controller: its program runs while the key of its dropdown is held.
+	public static CodeBlockDrag KeyPress(Transform parent, float x, float y, string key)
+	{
+		GameObject control = Block("KeyPress", parent, "MainControl", "keyPress", x, y, "Left", "Right", "Up", "Down");
+		control.AddComponent<CodeBlockCodeHolder>();
+		CodeBlockDrag drag = control.AddComponent<CodeBlockDrag>();
+		Dropdown keys = control.GetComponentInChildren<Dropdown>();
+		keys.value = keys.options.FindIndex(option => option.text == key);
+		Host.Wire(keys.onValueChanged, drag, "SetKeyControl", keys);
+		drag.setKey = (KeyCode)System.Enum.Parse(typeof(KeyCode), key + "Arrow");
+		return drag;
+	}
+
+	// The move block: MoveX by the amount of its dropdown.
+	public static ChangeXBlock ChangeX(Transform parent, float x, float y, string amount)
+	{
+		GameObject move = Block("ChangeX", parent, "Action", "changeX", x, y, "5", "10", "15");
+		ChangeXBlock change = move.AddComponent<ChangeXBlock>();
+		change.action = "MoveX";
+		Dropdown amounts = move.GetComponentInChildren<Dropdown>();
+		amounts.value = amounts.options.FindIndex(option => option.text == amount);
+		change.value = float.Parse(amount);
+		Host.Wire(amounts.onValueChanged, change, "DropDownUpdate", amounts);
+		return change;
+	}
+
+	// The blocks' prefabs, which saved programs are rebuilt from.
+	public static void RegisterBlocks()
+	{
+		Host.RegisterAsset("Prefabs/KeyPress", Host.Asset(() => KeyPress(null, 0, 0, "Right").gameObject));
+		Host.RegisterAsset("Prefabs/ChangeX", Host.Asset(() => ChangeX(null, 0, 0, "5").gameObject));
 	}
 
 	// The character's code panel, with its loader and a program already in it: on the key, move by the amount.
@@ -168,23 +203,11 @@ public static class Scenes
 		setUp.panelType = character;
 		CodeBlockLoad loader = Add<CodeBlockLoad>("CodeBlockLoader", panel, "MySaveBlock");
 		loader.myCodePanel = panel.gameObject;
+		loader.hasPreloadedBlocks = true;
 		setUp.myInstMe = loader.gameObject;
 		Rect(character + "CodePos", null, 2000, 400, 10, 10);
-
-		GameObject control = Block("KeyPress", panel, "MainControl", "keyPress", 800, 600, key);
-		control.AddComponent<CodeBlockCodeHolder>();
-		CodeBlockDrag drag = control.AddComponent<CodeBlockDrag>();
-		drag.setKey = (KeyCode)System.Enum.Parse(typeof(KeyCode), key + "Arrow");
-		drag.codedObject = GameObject.Find(character);
-		control.GetComponentInChildren<Dropdown>().value = 0;
-		Host.Wire(control.GetComponentInChildren<Dropdown>().onValueChanged, drag, "SetKeyControl", control.GetComponentInChildren<Dropdown>());
-
-		GameObject move = Block("ChangeX", panel, "Action", "changeX", 800, 560, "5", "10", "15");
-		ChangeXBlock change = move.AddComponent<ChangeXBlock>();
-		change.action = "MoveX";
-		Dropdown amounts = move.GetComponentInChildren<Dropdown>();
-		Host.Wire(amounts.onValueChanged, change, "DropDownUpdate", amounts);
-		amounts.value = amounts.options.FindIndex(option => option.text == amount);
+		KeyPress(panel, 800, 600, key).codedObject = GameObject.Find(character);
+		ChangeX(panel, 800, 560, amount);
 		return panel.gameObject;
 	}
 
@@ -197,7 +220,7 @@ public static class Scenes
 	// violum to collect and the teleporter out.
 	public static SceneManagement Level(string levelName)
 	{
-		Doors();
+		Doors(true);
 		Camera camera = Add<Camera>("MainCamera", null, "MainCamera");
 		camera.gameObject.AddComponent<ProCamera2D>();
 		camera.gameObject.AddComponent<ProCamera2DPanAndZoom>();

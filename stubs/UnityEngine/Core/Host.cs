@@ -113,6 +113,17 @@ namespace UnityEngine.Hosting
 			return mask;
 		}
 
+		// Every live component of that type in the loaded scenes, active or not.
+		public static List<T> FindAll<T>()
+		{
+			var found = new List<T>();
+			foreach (GameObject go in Engine.LiveObjects())
+				foreach (Component c in go.components)
+					if (c is T && !c.destroyed)
+						found.Add((T)(object)c);
+			return found;
+		}
+
 		public static IReadOnlyList<string> Log { get { return Debug.lines; } }
 		public static IReadOnlyList<Exception> Errors { get { return Engine.errors; } }
 		public static IReadOnlyList<string> OpenedUrls { get { return Application.openedUrls; } }

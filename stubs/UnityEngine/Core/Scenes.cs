@@ -122,6 +122,11 @@ namespace UnityEngine.SceneManagement
 				Debug.LogError("Scene to unload is invalid");
 				return null;
 			}
+			if (SceneData.loadedScenes.Count == 1)
+			{
+				Debug.LogError("Unloading the last loaded scene " + sceneName + " is not supported.");
+				return null;
+			}
 			var op = new AsyncOperation();
 			pending.Add(new Pending { name = sceneName, unload = true, operation = op });
 			return op;

@@ -713,6 +713,7 @@ public class SceneManagement : MonoBehaviour
 
 		topDoor.GetComponent<LoadDoorOpen>().OperateDoor();
 		bottomDoor.GetComponent<LoadDoorOpen>().OperateDoor();
+		RemoveOldScene();
 	}
 
 	void Start()

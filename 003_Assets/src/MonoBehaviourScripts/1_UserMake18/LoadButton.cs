@@ -24,6 +24,8 @@ public class LoadButton : MonoBehaviour {
 			string levelToLoad = PlayerPrefs.GetString("MainSavedLevel","LevelTest");
 			gManager.GetComponent<GameManager>().shouldLoadLevel = true;
 			gManager.GetComponent<GameManager>().levelToStart = levelToLoad;
+			gManager.GetComponent<GameManager>().sceneToStart = levelToLoad;
+			gManager.GetComponent<GameManager>().saveFolder = "MainLevels";
 			SceneManager.LoadScene ("LoadingScene");
 		}
 }
