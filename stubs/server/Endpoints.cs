@@ -80,14 +80,15 @@ namespace Server
 			return "http://school.example" + ImagePath + id + ".png";
 		}
 
-		// LoginBox.parseJSON: status, authToken, loginID (an integer, LevelProgressTracker int.Parses it).
+		// LoginBox.parseJSON: status, authToken, loginID (an integer, LevelProgressTracker int.Parses it). An account keeps
+		// its token from login to login: GameManager tags the player's ES2Web saves with it.
 		Reply Login(IFormCollection form)
 		{
 			lock (gate)
 			{
 				if (accounts.TryGetValue(form["username"].ToString(), out Account account) && account.Password == form["password"].ToString())
 				{
-					string token = Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
+					string token = tokens.FirstOrDefault(t => t.Value == account).Key ?? Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
 					tokens[token] = account;
 					return Json(200, new { status = "success", authToken = token, loginID = account.LoginID.ToString() });
 				}

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using SimpleJSON;
@@ -19,7 +20,8 @@ public class LoginBox : MonoBehaviour
 	string password;
 
 	string schoolDB;
-	private string createStudentURL = "school.example/api/login";
+	private string createStudentURL = "http://school.example/api/login";
+	private string validateURL = "http://licence.example/api/validate";
 
 	public class parseJSON
 	{
@@ -90,10 +92,65 @@ public class LoginBox : MonoBehaviour
 
 	public void Exit ()
 	{
+		gameObject.SetActive (false);
 	}
 
 	public void BeginLogin ()
 	{
+		if (iAmValidate) {
+			StartCoroutine (Validate (userField.GetComponent<InputField> ().text));
+		} else {
+			username = userField.GetComponent<InputField> ().text;
+			password = passField.GetComponent<InputField> ().text;
+			StartCoroutine (Login ());
+		}
+	}
+
+	IEnumerator Login ()
+	{
+		WWWForm form = new WWWForm ();
+		form.AddField ("username", username);
+		form.AddField ("password", password);
+		WWW www = new WWW (createStudentURL, form);
+		yield return www;
+		parseJSON reply = string.IsNullOrEmpty (www.error) ? JsonUtility.FromJson<parseJSON> (www.text) : new parseJSON ();
+		bool success = reply.status == "success";
+		ShowInfo (success, success ? "Logged in as " + username : "Login failed");
+		if (success) {
+			GameManager gm = gManager.GetComponent<GameManager> ();
+			gm.onlineAccount = true;
+			gm.playerAuthToken = reply.authToken;
+			gm.username = username;
+			gm.loginID = reply.loginID;
+			loginBtn.GetComponent<Image> ().sprite = loginBtn.GetComponent<LoginBtn> ().loggedIn;
+			yield return StartCoroutine (gm.LoadCompletedLevels ());
+			yield return StartCoroutine (gm.LoadViolumPurse ());
+			yield return StartCoroutine (gm.LoadSongList ());
+			Exit ();
+		}
+	}
+
+	IEnumerator Validate (string orderID)
+	{
+		WWWForm form = new WWWForm ();
+		form.AddField ("order_id", orderID);
+		WWW www = new WWW (validateURL, form);
+		yield return www;
+		bool valid = string.IsNullOrEmpty (www.error) && JsonUtility.FromJson<MyJSONLicence> (www.text).order_id == orderID;
+		ShowInfo (valid, valid ? "Thank you, the game is unlocked" : "That order number could not be validated");
+		if (valid) {
+			PlayerPrefs.SetInt ("Validation", 1);
+			gManager.GetComponent<GameManager> ().validated = true;
+			loginBtn.SetActive (false);
+		}
+	}
+
+	void ShowInfo (bool success, string message)
+	{
+		logInfo.SetActive (true);
+		loginColor.SetActive (success);
+		loginFailColor.SetActive (!success);
+		logInfoText.GetComponent<Text> ().text = message;
 	}
 
 	private void accessData (JSONObject obj)
