@@ -127,6 +127,23 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		// With includeInactive, inactive objects are searched too.
+		public T GetComponentInChildren<T>(bool includeInactive)
+		{
+			if (!includeInactive)
+				return GetComponentInChildren<T>();
+			T own = GetComponent<T>();
+			if (own != null)
+				return own;
+			foreach (Transform child in transformValue.children)
+			{
+				T found = child.gameObject.GetComponentInChildren<T>(true);
+				if (found != null)
+					return found;
+			}
+			return default(T);
+		}
+
 		public T GetComponentInParent<T>()
 		{
 			for (Transform t = transformValue; t != null; t = t.parentValue)

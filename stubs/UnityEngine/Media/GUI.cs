@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's immediate-mode GUI (GUI, GUIStyle, GUIStyleState, TextAnchor), Gizmos and Cursor:
-// nothing is drawn and nothing is clicked (GUI.Button is never pressed); Cursor and the styles keep their state.
+// nothing is drawn and nothing is clicked (GUI.Button is never pressed); the last label's text is kept for the host;
+// Cursor and the styles keep their state.
 namespace UnityEngine
 {
 	public enum TextAnchor
@@ -37,8 +38,11 @@ namespace UnityEngine
 			return clientRect;
 		}
 
+		internal static string lastLabel;
+
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
+			lastLabel = text;
 		}
 	}
 

@@ -27,8 +27,12 @@ namespace UnityEngine.Hosting
 			return animator.parameters.TryGetValue(name, out value) && value;
 		}
 
+		// The text of the last GUI.Label the game drew (an OnGUI label), null before any.
+		public static string GuiLabel { get { return GUI.lastLabel; } }
+
 		static partial void ResetMedia()
 		{
+			GUI.lastLabel = null;
 			Cursor.Reset();
 			Gizmos.color = Color.white;
 		}

@@ -27,7 +27,7 @@ public class ReallyDeleteConfirm : MonoBehaviour
     {
         userImage.GetComponent<Image>().sprite = editingUser.GetComponent<UserPanelScript>().imageBox.GetComponent<Image>().sprite;
 
-        userName.GetComponent<Text>().text = editingUser.GetComponentInChildren<Text>().text;
+        userName.GetComponent<Text>().text = editingUser.GetComponentInChildren<Text>(true).text;
     }
 
     void OnDisable ()

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Com.LuisPedroFonseca.ProCamera2D.Platformer
 {
 	[RequireComponent(typeof(BoxCollider2D))]
-	[RequireComponent(typeof(Rigidbody2D))]
+	[RequireComponent(typeof(Rigidbody))]
 	public class PlayerController : MonoBehaviour 
 	{
 		public MovementAxis Axis;
