@@ -147,7 +147,8 @@ namespace Server
 					return Refused();
 				if (png == null)
 					return Json(400, new { status = "failed", error = "no capture file" });
-				int i = slot == "" ? -1 : screenshots.FindIndex(s => s.Username == account.Name && s.Kind == kind && s.Level == level && s.SaveSlot == slot);
+				// an edited shot comes back with its id as its save slot
+				int i = slot == "" ? -1 : screenshots.FindIndex(s => s.Username == account.Name && s.Kind == kind && s.Level == level && (s.SaveSlot == slot || s.Id.ToString() == slot));
 				var shot = new Screenshot(i < 0 ? ++lastScreenshotId : screenshots[i].Id, account.Name, kind, level,
 					form["caption_title"].ToString(), form["caption_description"].ToString(), slot, png);
 				if (i < 0)

@@ -141,7 +141,19 @@ namespace UnityEngine.UI
 	{
 		string m_Text = string.Empty;
 
-		public string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
+		// The field shows its text in its "Text" child, as Unity's default input field does.
+		public string text
+		{
+			get { return m_Text; }
+			set
+			{
+				m_Text = value ?? string.Empty;
+				Transform shown = transform.Find("Text");
+				if (shown != null && shown.GetComponent<Text>() != null)
+					shown.GetComponent<Text>().text = m_Text;
+			}
+		}
+
 		public bool isFocused { get { return ExecuteEvents.selected == gameObject && enabled && gameObject.activeInHierarchy; } }
 
 		// Unity's field selects itself when activated; the selected field has the focus.

@@ -57,7 +57,20 @@ public class ScreenshotsPanel : MonoBehaviour {
 			string url = "http://school.example/api/screenshots.json?auth_token="+authToken+"&kind="+kind+"&level="+levelName;
 			WWW www = new WWW(url);
 			yield return www;
-			
+			parseJSON shots = JsonUtility.FromJson<parseJSON>(www.text);
+			for(int i=0;i<shots.screenshot_id.Count;i++)
+			{
+				GameObject screenShotImage = Instantiate(Resources.Load("Prefabs/LevelMenuItems/screenshotThumbnail"), imagesPanel.transform.position, Quaternion.identity) as GameObject;
+				screenShotImage.transform.SetParent( imagesPanel.transform);
+				screenShotImage.transform.localScale = new Vector3(1f,1f,1f);
+				screenShotImage.GetComponent<LevelBox>().levelName.GetComponent<Text>().text = shots.caption[i];
+				screenShotImage.GetComponent<LevelBox>().ID = shots.screenshot_id[i];
+				screenShotImage.GetComponent<EditDeleteScreenshot>().myName = shots.screenshot_id[i].ToString();
+				www = new WWW(shots.screenshot_url[i]);
+				yield return www;
+				screenShotImage.GetComponent<LevelBox>().thumbnail.GetComponent<RawImage>().texture = www.texture;
+				screenShotImage.GetComponent<LevelBox>().thumbnail.GetComponent<RawImage>().SetNativeSize();
+			}
 		}
 		else
 		{
@@ -102,8 +115,8 @@ public class ScreenshotsPanel : MonoBehaviour {
 
 	public class parseJSON 
 	{
-		public ArrayList screenshot_id;
-		public ArrayList screenshot_url;
-		public ArrayList caption;
+		public List<int> screenshot_id;
+		public List<string> screenshot_url;
+		public List<string> caption;
 	}
 }

@@ -86,6 +86,10 @@ public class ScreenShot : MonoBehaviour {
 		 using (WWW www = new WWW(url)) {
 
 			yield return www;
+			parseJSON shots = JsonUtility.FromJson<parseJSON>(www.text);
+			int i = shots.screenshot_id.IndexOf(int.Parse(myName));
+			onlineShotUrl = shots.screenshot_url[i];
+			StartCoroutine(ShowEditDetails(shots.captionTitle[i], shots.captionDesc[i]));
 		}
 	 	
 	 	print("not yielding");
@@ -170,7 +174,17 @@ public class ScreenShot : MonoBehaviour {
 		
 		using (WWW www = new WWW(url)) {
 		    yield return www;
-
+			if(JsonUtility.FromJson<parseJSON>(www.text).screenshot_id.Count < 6){ //six shots a level, as offline
+				GetComponent<AudioSource>().clip = cameraFx; //my camera sfx
+				GetComponent<AudioSource>().Play(); //play the camera sound
+				myName = ""; //a new shot: the server gives it an id
+				Cursor.visible = false;
+				deleteShotUrl = Application.persistentDataPath + "/capture.png";
+				onlineShotUrl = "file://" + deleteShotUrl;
+				StartCoroutine(LoadImageFromLocal());
+			}else{
+				StartCoroutine(CameraIsFull());
+			}
 		}
 	}
 
@@ -457,9 +471,9 @@ public class ScreenShot : MonoBehaviour {
 
 	public class parseJSON {
 
-		public ArrayList screenshot_id;
-		public ArrayList screenshot_url;
-		public ArrayList captionTitle;
-		public ArrayList captionDesc;
+		public List<int> screenshot_id;
+		public List<string> screenshot_url;
+		public List<string> captionTitle;
+		public List<string> captionDesc;
 	}
 }
