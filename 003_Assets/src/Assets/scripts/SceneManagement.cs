@@ -653,6 +653,7 @@ public class SceneManagement : MonoBehaviour
 				item.SetActive(true);
 			}
 		}
+		ActivateTheActive();
 
 		Camera.main.GetComponent<ProCamera2DPanAndZoom>().setUpStart = true;
 
