@@ -519,6 +519,10 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
+			// The old objects end as at the player's quit (OnDisable, OnDestroy), so static events let them go.
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && go.transform.parentValue == null)
+					DestroyNow(go);
 			foreach (GameObject go in objects.ToArray())
 				go.destroyed = true;
 			foreach (MonoBehaviour b in behaviours)

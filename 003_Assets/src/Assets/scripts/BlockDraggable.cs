@@ -411,7 +411,7 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 								child.overThisPanel = runCode;
 							}
 
-							Transform setBlockLocation = runCode.GetComponent<CodePanelSetUp> ().dropMarker.transform;
+							Transform setBlockLocation = runCode.GetComponent<CodePanelSetUp> () ? runCode.GetComponent<CodePanelSetUp> ().dropMarker.transform : runCode.GetComponent<CodePanelPrefabSetUp> ().dropMarker.transform;
 							transform.position = setBlockLocation.position;    
 							GetComponent<AudioSource> ().Play ();
 						}
@@ -468,7 +468,7 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 							child.overThisPanel = runCode;
 						}
 
-						Transform setBlockLocation = runCode.GetComponent<CodePanelSetUp> ().dropMarker.transform;
+						Transform setBlockLocation = runCode.GetComponent<CodePanelSetUp> () ? runCode.GetComponent<CodePanelSetUp> ().dropMarker.transform : runCode.GetComponent<CodePanelPrefabSetUp> ().dropMarker.transform;
 						transform.position = setBlockLocation.position;
 						gameObject.tag = GetComponent<DragAndSnap> ().originalTag;
 						GetComponent<AudioSource> ().Play ();
@@ -512,7 +512,13 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 		if (sceneMgr.GetComponent<SceneManagement> ().tutorialRunning) 
 		{			
 			print ("on drop tag main drag " + this.gameObject.tag);
-			if(this.gameObject.tag == "MainControl" )
+			if(this.gameObject.tag == "MainControl" && sceneMgr.GetComponent<SceneManagement> ().curentTutorial.name.Contains("IfTutorial"))
+			{
+				string tempText = GetComponent<DragAndSnap> ().blockType;
+				sceneMgr.GetComponent<SceneManagement> ().curentTutorial.GetComponent<IfTutorial> ().previousBlock = this.gameObject;
+				sceneMgr.GetComponent<SceneManagement> ().curentTutorial.GetComponent<IfTutorial>().ResponseReceiver (tempText + "dropped");
+			}
+			else if(this.gameObject.tag == "MainControl" )
 			{				
 				string tempText = GetComponent<DragAndSnap> ().blockType;
 				sceneMgr.GetComponent<SceneManagement> ().curentTutorial.GetComponent<TutorialSegment> ().previousBlock = this.gameObject;
@@ -527,6 +533,15 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 	IEnumerator CheckDrop()
 	{
 		yield return new WaitForSeconds (0.5f);			
+		if(sceneMgr.GetComponent<SceneManagement> ().curentTutorial.name.Contains("IfTutorial"))
+		{
+			if(this.gameObject.GetComponent<DragAndSnap>().topAttached == sceneMgr.GetComponent<SceneManagement>().curentTutorial.GetComponent<IfTutorial>().previousBlock)
+			{
+				sceneMgr.GetComponent<SceneManagement> ().curentTutorial.GetComponent<IfTutorial> ().previousBlock = this.gameObject;
+				sceneMgr.GetComponent<SceneManagement> ().curentTutorial.GetComponent<IfTutorial>().ResponseReceiver (GetComponent<DragAndSnap> ().blockType + "dropped");
+			}
+			yield break;
+		}
 		print ("this top is " + this.gameObject.GetComponent<DragAndSnap> ().topAttached);
 		print ("meed top is " + sceneMgr.GetComponent<SceneManagement> ().curentTutorial.GetComponent<TutorialSegment> ().previousBlock);
 		if(this.gameObject.GetComponent<DragAndSnap>().topAttached ==  sceneMgr.GetComponent<SceneManagement>().curentTutorial.GetComponent<TutorialSegment>().previousBlock)
@@ -703,7 +718,7 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 								child.overThisPanel = runCode;
 							}
 
-							Transform setBlockLocation = runCode.GetComponent<CodePanelSetUp> ().dropMarker.transform;
+							Transform setBlockLocation = runCode.GetComponent<CodePanelSetUp> () ? runCode.GetComponent<CodePanelSetUp> ().dropMarker.transform : runCode.GetComponent<CodePanelPrefabSetUp> ().dropMarker.transform;
 							transform.position = setBlockLocation.position;    
 
 							GetComponent<AudioSource> ().Play ();

@@ -63,7 +63,7 @@ public class PlayerInput : MonoBehaviour
     {
         if (iCanMove)
 		{
-	        if ((_characterController.collisionFlags & CollisionFlags.CollidedAbove) != 0 || myCarrier != null)
+	        if ((_characterController.collisionFlags & CollisionFlags.CollidedBelow) != 0 || myCarrier != null)
 	        {
 	            amountToMove.y = -1;
 	            totalJumps = 0;

@@ -365,7 +365,7 @@ void Update()
 
 
 								    // no block to the left of me
-								    if (sceneManager.GetComponent<SceneManagement>().tutorialRunning == true) {
+								    if (sceneManager.GetComponent<SceneManagement>().tutorialRunning == true && !sceneManager.GetComponent<SceneManagement>().curentTutorial.name.Contains("IfTutorial")) {
 									    if(sceneManager.GetComponent<SceneManagement>().curentTutorial.GetComponent<TutorialSegment>().topAttached == null) {
 										    if(topAttached == null) {
 											    print ("join check");

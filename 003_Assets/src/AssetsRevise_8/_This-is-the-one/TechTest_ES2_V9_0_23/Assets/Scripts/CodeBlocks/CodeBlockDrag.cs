@@ -53,7 +53,11 @@ public class CodeBlockDrag : MonoBehaviour
 
 
         manager = GameObject.Find("SceneManagment");
-        if (manager.GetComponent<SceneManagement>().tutorialRunning == true)
+        if (manager.GetComponent<SceneManagement>().tutorialRunning == true && manager.GetComponent<SceneManagement>().curentTutorial.name.Contains("IfTutorial"))
+        {
+            manager.GetComponent<SceneManagement>().curentTutorial.GetComponent<IfTutorial>().DropDownUpdate(target.captionText.text);
+        }
+        else if (manager.GetComponent<SceneManagement>().tutorialRunning == true)
         {
             manager.GetComponent<SceneManagement>().curentTutorial.GetComponent<TutorialSegment>().DropDownUpdate(target.captionText.text);
             manager.GetComponent<SceneManagement>().curentTutorial.GetComponent<TutorialSegment>().dropDownBlocksUsed.Add(this.gameObject);
@@ -125,7 +129,7 @@ public class CodeBlockDrag : MonoBehaviour
         {
             if (G.gameObject.tag == "MainControl" || G.gameObject.tag == "Action")
             {
-                CBCH.actions.Add(new ActionBlock { action = G.GetComponent<ChangeXBlock>().action, value = G.GetComponent<ChangeXBlock>().value, aString = G.GetComponent<ChangeXBlock>().aString});
+                CBCH.actions.Add(new ActionBlock { action = G.GetComponent<ChangeXBlock>().action, value = G.GetComponent<ChangeXBlock>().value, aString = G.GetComponent<ChangeXBlock>().aString, thisBlock = G.gameObject });
 
                 if (G.gameObject.GetComponent<DragAndSnap>().name.Contains("ChangeX"))
                 {
