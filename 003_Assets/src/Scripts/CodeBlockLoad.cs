@@ -311,10 +311,8 @@ public class CodeBlockLoad : MonoBehaviour {
 			yield return StartCoroutine (UploadCodeBlockData (savedBlocksSetList, "CodePanels" + mySaveFile + levelName));
 			saveProgress.GetComponent<SaveProgressDisplay> ().UpdateCount ();
 		} else {
-			if (savedBlocksSetList.Count > 0) {
-				ES2.Save (savedBlocksSetList, playerID + saveFolder + levelName + mySaveFile + "CodePanels.txt?tag=CodePanels" + levelName);
-				print ("i saved with " + mySaveFile);
-			}
+			ES2.Save (savedBlocksSetList, playerID + saveFolder + levelName + mySaveFile + "CodePanels.txt?tag=CodePanels" + levelName);
+			print ("i saved with " + mySaveFile);
 			saveProgress.GetComponent<SaveProgressDisplay> ().UpdateCount ();
 		}
 		if (thisWasOpen) {

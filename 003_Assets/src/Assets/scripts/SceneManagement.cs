@@ -312,6 +312,7 @@ public class SceneManagement : MonoBehaviour
 			respawnCount = sceneManagementSave[0].respawnCount;
 			GameObject savedPlayer = GameObject.Find(sceneManagementSave[0].activePlayerName);
 			activePlayer = savedPlayer;
+			waitForActivePlayer = savedPlayer ? string.Empty : sceneManagementSave[0].activePlayerName;
 			activeRespawn = sceneManagementSave[0].activeRespawn;
 
 			print ("PRE SAVE PRE SAVE");

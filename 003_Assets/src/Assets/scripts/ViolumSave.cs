@@ -75,7 +75,7 @@ public class ViolumSave : MonoBehaviour {
 
 				if(!collectViolumSavedList[i].isActive)
 				{
-					collectViolum[i].GetComponentInChildren<ViolumFound>().wasCollected=true;
+					collectViolum[i].GetComponentInChildren<ViolumFound>(true).wasCollected=true;
 					collectViolum[i].SetActive(collectViolumSavedList[i].isActive);
 
 				}
@@ -101,7 +101,7 @@ public class ViolumSave : MonoBehaviour {
 		for(int i=0;i<collectViolum.Count;i++)
 		{
 			
-			collectViolumSavedList.Add (new CollectViolumSaveValues(){isActive=(!collectViolum[i].GetComponentInChildren<ViolumFound>().wasCollected)});
+			collectViolumSavedList.Add (new CollectViolumSaveValues(){isActive=(!collectViolum[i].GetComponentInChildren<ViolumFound>(true).wasCollected)});
 
 		}
 		if(gManager.GetComponent<GameManager>().onlineAccount)
@@ -148,7 +148,7 @@ public class ViolumSave : MonoBehaviour {
 
 				if(!collectViolumSavedList[i].isActive)
 				{
-					collectViolum[i].GetComponentInChildren<ViolumFound>().wasCollected=true;
+					collectViolum[i].GetComponentInChildren<ViolumFound>(true).wasCollected=true;
 					collectViolum[i].SetActive(collectViolumSavedList[i].isActive);
 
 				}
