@@ -32,6 +32,7 @@ public class SaveOwnLevel : MonoBehaviour
     private void OnEnable () 
     {
         GameObject.Find("MainCamera").GetComponent<Com.LuisPedroFonseca.ProCamera2D.ProCamera2D>().GetComponent<Com.LuisPedroFonseca.ProCamera2D.ProCamera2DPanAndZoom>().AllowZoom = false;
+        StartCoroutine(LoadAll());
     }
 
     public static bool IsAllLettersOrDigits(string s) {

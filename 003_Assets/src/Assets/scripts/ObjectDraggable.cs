@@ -121,6 +121,7 @@ public class ObjectDraggable : MonoBehaviour, IDragHandler, IBeginDragHandler, I
 				if(name.Contains("Switch"))
 				{
 					tempList = GetComponent<PowerScript>().mySwitchObjects;
+					sceneManager.GetComponent<SceneManagement>().switchSaveHandler.GetComponent<SwitchSave>().allSwitches.Remove(gameObject);
 					sceneManager.GetComponent<SceneManagement>().allCodePanels.Remove(GetComponent<GenerateCodePanel> ().myCodePanel);
 					Destroy(GetComponent<GenerateCodePanel> ().myCodePanel); //remove codepanel
 					for (int i = 0; i < tempList.Count; i++)
@@ -144,6 +145,7 @@ public class ObjectDraggable : MonoBehaviour, IDragHandler, IBeginDragHandler, I
 				{
 					sceneManager.GetComponent<SceneManagement>().allCodePanels.Remove(GetComponent<GenerateCodePanel> ().myCodePanel);
 					Destroy(GetComponent<GenerateCodePanel> ().myCodePanel); //remove codepanel
+					sceneManager.GetComponent<SceneManagement>().botSaveHandler.GetComponent<BotsSave>().allBots.Remove(gameObject);
 					Destroy(gameObject.GetComponent<ProgrammableObject>().myRock);
 					Destroy(gameObject.GetComponent<ProgrammableObject>().respawnPoint);
 				}

@@ -192,7 +192,8 @@ public class SceneManagement : MonoBehaviour
 		print ("scene would be unloaded " + levelToRemove);
 		SceneManager.UnloadSceneAsync(levelToRemove);
 		print ("pre respawn");
-		respawns[activeRespawn].transform.GetChild(0).gameObject.GetComponent<SpawnPoint>().running = true;
+		if(respawns.Count > 0)
+			respawns[activeRespawn].transform.GetChild(0).gameObject.GetComponent<SpawnPoint>().running = true;
 		print ("pre camera");
 		Camera.main.GetComponent<ProCamera2DPanAndZoom>().setUpStart = true;
 		print ("pre beginTut");

@@ -194,7 +194,7 @@ public class LoadLevelBoxes : MonoBehaviour {
         WWW www = new WWW("http://school.example/api/screenshots.json?auth_token=" + authToken + "&kind=" + kind + "&level=" + levelName);
         yield return www;
         print("not yielding");
-
+        onlineShotUrl = JsonUtility.FromJson<parseJSON>(www.text).screenshot_url[0];
         screenThumb = new WWW(onlineShotUrl);
         yield return screenThumb;
 
@@ -286,7 +286,7 @@ public class LoadLevelBoxes : MonoBehaviour {
     public class parseJSON
     {
         public ArrayList screenshot_id;
-        public ArrayList screenshot_url;
+        public List<string> screenshot_url;
         public ArrayList captionTitle;
         public ArrayList captionDesc;
     }
