@@ -114,6 +114,7 @@ public static class Scenes
 		character.transform.position = position;
 		character.AddComponent<AudioSource>();
 		character.AddComponent<SpriteRenderer>();
+		character.AddComponent<Rigidbody2D>().isKinematic = true;
 		PlayerInput input = character.AddComponent<PlayerInput>();
 		input.enabled = false;
 		input.runSpeed = 0f;
@@ -131,7 +132,7 @@ public static class Scenes
 		body.layer = character.layer;
 		body.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
 		body.AddComponent<MyCollisions>().myCollidingObject = character;
-		body.AddComponent<ObjectTutorialCollider>();
+		body.AddComponent<ObjectTutorialCollider>().sceneManager = GameObject.Find("SceneManagment");
 		programmable.myBody = body;
 		return programmable;
 	}
@@ -142,17 +143,22 @@ public static class Scenes
 		RectTransform rect = Rect(name, parent, x, y, 160, 40);
 		GameObject block = rect.gameObject;
 		block.tag = tag;
+		block.AddComponent<Image>();
+		block.AddComponent<BlockFollow>();
+		block.AddComponent<CodeBlockStateChange>();
 		block.AddComponent<BoxCollider2D>().size = new Vector2(160, 40);
 		block.AddComponent<AudioSource>();
 		DragAndSnap snap = block.AddComponent<DragAndSnap>();
 		snap.blockType = blockType;
 		snap.mask = Host.Mask("Default");
 		block.AddComponent<BlockDraggable>().overThisPanel = parent == null ? null : parent.gameObject;
-		Rect("SnapPos", rect, x, y - 40, 10, 10);
+		Rect("SnapPos", rect, x, y - 40, 10, 10).tag = "ControlSide";
 		if (options.Length > 0)
 		{
 			Dropdown dropdown = Rect("Dropdown", rect, x + 40, y, 60, 30).gameObject.AddComponent<Dropdown>();
-			dropdown.captionText = Label("Caption", dropdown.transform, "");
+			dropdown.tag = "ControlSide";
+			dropdown.captionText = Label("Caption", dropdown.transform, options[0]);
+			dropdown.captionText.tag = "ControlSide";
 			foreach (string option in options)
 				dropdown.options.Add(new Dropdown.OptionData(option));
 		}
@@ -197,10 +203,14 @@ public static class Scenes
 	{
 		Transform codeArea = GameObject.Find("CodeArea").transform;
 		RectTransform panel = Rect(character + "CodePanel", codeArea, 800, 400, 400, 600);
-		panel.gameObject.AddComponent<BoxCollider>().size = new Vector3(400, 600, 10);
+		BoxCollider panelBox = panel.gameObject.AddComponent<BoxCollider>();
+		panelBox.size = new Vector3(400, 600, 10);
+		panelBox.center = new Vector3(0, 0, 10);
 		panel.tag = "NotObjectCodePanel";
 		CodePanelSetUp setUp = panel.gameObject.AddComponent<CodePanelSetUp>();
 		setUp.panelType = character;
+		setUp.dropMarker = Rect("DropMarker", panel, 700, 200, 10, 10).gameObject;
+		setUp.dropMarker.AddComponent<TargetCollideCheck>();
 		CodeBlockLoad loader = Add<CodeBlockLoad>("CodeBlockLoader", panel, "MySaveBlock");
 		loader.myCodePanel = panel.gameObject;
 		loader.hasPreloadedBlocks = true;
@@ -222,6 +232,7 @@ public static class Scenes
 	{
 		Doors(true);
 		Camera camera = Add<Camera>("MainCamera", null, "MainCamera");
+		camera.transform.position = new Vector3(0f, 0f, -10f);
 		camera.gameObject.AddComponent<ProCamera2D>();
 		camera.gameObject.AddComponent<ProCamera2DPanAndZoom>();
 		camera.gameObject.AddComponent<ProCamera2DShake>();
@@ -232,6 +243,10 @@ public static class Scenes
 		AudioHubHolder hub = Add<AudioHubHolder>("AudioHub");
 		hub.gameObject.AddComponent<AudioSource>();
 		hub.errorBuzz = Host.MakeAudioClip("ErrorBuzz", 1f);
+		hub.loopAllViolum = Host.MakeAudioClip("LoopAllViolum", 1f);
+		hub.switchAllViolum = Host.MakeAudioClip("SwitchAllViolum", 1f);
+		Add<Image>("BlockMouse").gameObject.AddComponent<BlockClick>().notActive();
+		Rect("BurgerMenu", null, 40, 740, 40, 40).gameObject.AddComponent<Button>();
 
 		SceneManagement scene = Add<SceneManagement>("SceneManagment");
 		scene.playerSaveHandler = Handler<PlayerSave>("PlayerSave", scene).gameObject;
@@ -268,13 +283,13 @@ public static class Scenes
 		GameObject.Find("Floor").transform.position = new Vector3(0f, -0.5f, 0f);
 
 		GameObject respawn = Make("Respawn0", null, "Respawn");
+		respawn.transform.position = new Vector3(0f, 1.1f, 0f);
 		respawn.AddComponent<RespawnScript>();
 		respawn.AddComponent<BoxCollider2D>().isTrigger = true;
 		Add<SpawnPoint>("SpawnPoint", respawn.transform);
 		scene.respawns.Add(respawn);
 
 		ProgrammableObject loop = Character("Loop", new Vector3(0f, 1.1f, 0f));
-		loop.gameObject.AddComponent<CharacterController>();
 		scene.players.Add(loop.gameObject);
 		scene.activePlayer = loop.gameObject;
 		scene.playerSaveHandler.GetComponent<PlayerSave>().savedPlayerList.Clear();

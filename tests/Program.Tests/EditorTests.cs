@@ -307,7 +307,6 @@ namespace Program.Tests
 			BuildScroll scroll = Scenes.Add<BuildScroll>("BuildScroll", bar);
 			scroll.gameObject.AddComponent<ScrollRect>().horizontalScrollbar = Scenes.Add<Scrollbar>("Scrollbar", scroll.transform);
 			Host.Wire(Scenes.Add<Button>("ScrollRight", bar).onClick, scroll, "ScrollRight");
-			GameObject.Find("MainCamera").transform.position = new Vector3(0, 0, -10);
 
 			// the palette's tabs, the build bar's tab among them, and the character slots
 			Transform main = Scenes.Make("PanelMain").transform, off = Scenes.Make("PanelOff").transform;
@@ -418,7 +417,6 @@ namespace Program.Tests
 			Host.RegisterAsset("Prefabs/Loop", Host.Asset(() =>
 			{
 				ProgrammableObject loop = Scenes.Character("Loop", Vector3.zero);
-				loop.gameObject.AddComponent<CharacterController>();
 				loop.gameObject.AddComponent<ObjectGrabber>();
 				loop.gameObject.AddComponent<PlayerEditorMode>();
 				loop.gameObject.AddComponent<CharacterIconGenerate>();

@@ -151,7 +151,6 @@ namespace Program.Tests
 				rider.GetComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
 				rider.gameObject.AddComponent<ObjectGrabber>().playerParent = Scenes.Make("PlayersHolder").transform;
 				GameObject.Find("SceneManagment").GetComponent<SceneManagement>().players.Add(rider.gameObject);
-				GameObject.Find("Loop").AddComponent<Rigidbody2D>().isKinematic = true;
 				GameObject lift = Scenes.Make("Lift");
 				lift.transform.position = new Vector3(-30f, 12f, 0f);
 				lift.AddComponent<BoxCollider2D>().size = new Vector2(4f, 0.5f);
@@ -331,8 +330,6 @@ namespace Program.Tests
 			Host.RegisterScene("LevelTwo", () =>
 			{
 				Scenes.Level("LevelTwo");
-				UnityEngine.Object.DestroyImmediate(GameObject.Find("Loop").GetComponentsInChildren<CharacterController>()[1]);
-				GameObject.Find("Respawn0").transform.position = new Vector3(0f, 1.1f, 0f);
 				extras();
 			});
 			PlayerPrefs.SetString("updated", "yesUpdated");

@@ -31,8 +31,6 @@ namespace Program.Tests
 					Host.Wire(dropdown.onValueChanged, block.GetComponent<CodeBlockDrag>(), "SetKeyControl", dropdown);
 				if (action != null)
 					block.AddComponent<ChangeXBlock>().action = action;
-				if (dropdown)
-					dropdown.captionText.text = options[0];
 				if (dropdown && action != null)
 				{
 					float.TryParse(options[0], out block.GetComponent<ChangeXBlock>().value);
@@ -138,15 +136,11 @@ namespace Program.Tests
 		{
 			ProgrammableObject character = Scenes.Character(name, new Vector3(x, 1f, 0f));
 			character.tag = tag;
-			character.gameObject.AddComponent<CharacterController>();
 			Scenes.CodePanel(name, "Left", "5");
 			return character;
 		}
 
-		// LevelTwo with the palette and what the test adds, started (the doors open, the players can move). Where the kit
-		// differs from the scene the game's code needs: the camera stands back at z -10 (world rays from it), a code
-		// panel's box lies behind its blocks (a block's forward ray meets it) and has a drop marker, and a block's parts
-		// are tagged ControlSide.
+		// LevelTwo with the palette and what the test adds, started (the doors open, the players can move).
 		static SceneManagement Level(Action extra = null)
 		{
 			PlayerPrefs.SetString("updated", "yesUpdated");
@@ -158,14 +152,6 @@ namespace Program.Tests
 				Palette();
 				if (extra != null)
 					extra();
-				GameObject.Find("MainCamera").transform.position = new Vector3(0, 0, -10);
-				foreach (CodePanelSetUp panel in Host.FindAll<CodePanelSetUp>())
-				{
-					panel.GetComponent<BoxCollider>().center = new Vector3(0, 0, 10);
-					panel.dropMarker = Scenes.Rect(panel.name + "Drop", panel.transform, 700, 200, 10, 10).gameObject;
-					foreach (DragAndSnap block in panel.GetComponentsInChildren<DragAndSnap>())
-						ControlSides(block.gameObject);
-				}
 			});
 			Host.LoadFirstScene("LevelTwo");
 			Host.RunSeconds(4f);
@@ -564,7 +550,7 @@ namespace Program.Tests
 			Host.RunSeconds(2f);
 			GameObject control = Drop("Control", "KeyPress", Camera.main.WorldToScreenPoint(bot.transform.position));
 			Assert.Same(GameObject.Find("MiniBotCodePanel").transform, control.transform.parent);
-			Assert.Equal(GameObject.Find("MiniBotCodePanelDrop").transform.position.y, control.transform.position.y);
+			Assert.Equal(GameObject.Find("MiniBotCodePanel").GetComponent<CodePanelSetUp>().dropMarker.transform.position.y, control.transform.position.y);
 			Assert.Same(bot, control.GetComponent<CodeBlockDrag>().codedObject);
 			Assert.Empty(Host.Errors);
 		}

@@ -16,30 +16,6 @@ namespace Program.Tests
 		static SceneManagement Level { get { return GameObject.Find("SceneManagment").GetComponent<SceneManagement>(); } }
 		static Transform Loop { get { return GameObject.Find("Loop").transform; } }
 
-		// A block as its prefab holds it, for the loader to instantiate.
-		static GameObject Prefab(string name, string tag, string type, params string[] options)
-		{
-			return Host.Asset(() =>
-			{
-				GameObject block = Scenes.Block(name, Scenes.Make("Prefabs").transform, tag, type, 0, 0, options);
-				block.transform.SetParent(null);
-				Dropdown dropdown = block.GetComponentInChildren<Dropdown>();
-				dropdown.captionText.text = options[0];
-				if (type == "keyPress")
-				{
-					block.AddComponent<CodeBlockCodeHolder>();
-					Host.Wire(dropdown.onValueChanged, block.AddComponent<CodeBlockDrag>(), "SetKeyControl", dropdown);
-				}
-				else
-				{
-					ChangeXBlock change = block.AddComponent<ChangeXBlock>();
-					change.action = "MoveX";
-					Host.Wire(dropdown.onValueChanged, change, "DropDownUpdate", dropdown);
-				}
-				return block;
-			});
-		}
-
 		// LevelOne as the scene holds it: Loop's panel comes with its program (a save replaces it), a second violum
 		// beyond the one needed, Switch with its panel, the progress holder; the blocks' prefabs; the game started.
 		static void Boot()
@@ -53,16 +29,8 @@ namespace Program.Tests
 				violum.name = "Violum2";
 				scene.collectViolumSaveHandler.GetComponent<ViolumSave>().collectViolum.Add(violum);
 				ProgrammableObject sw = Scenes.Character("Switch", new Vector3(-5f, 1.1f, 0f));
-				sw.gameObject.AddComponent<CharacterController>();
 				scene.players.Add(sw.gameObject);
 				Scenes.CodePanel("Switch", "Left", "10");
-				foreach (CodeBlockLoad loader in Host.FindAll<CodeBlockLoad>())
-					loader.hasPreloadedBlocks = true;
-				foreach (Dropdown dropdown in Host.FindAll<Dropdown>())
-					dropdown.captionText.text = dropdown.options[dropdown.value].text;
-				AudioHubHolder hub = GameObject.Find("AudioHub").GetComponent<AudioHubHolder>();
-				hub.loopAllViolum = Host.MakeAudioClip("LoopAllViolum", 1f);
-				hub.switchAllViolum = Host.MakeAudioClip("SwitchAllViolum", 1f);
 				Scenes.Add<LevelProgressTracker>("LevelProgressHolder");
 				LevelCompleteCode complete = scene.levelCompPanel.AddComponent<LevelCompleteCode>();
 				complete.gameObject.AddComponent<AudioSource>();
@@ -71,8 +39,7 @@ namespace Program.Tests
 					complete.violumIcons.Add(Scenes.Make("ViolumIcon" + i, complete.transform, null, false).AddComponent<Image>().gameObject);
 				Scenes.Add<Text>("Purse", complete.transform).gameObject.AddComponent<ViolumCounter>();
 			});
-			Host.RegisterAsset("Prefabs/KeyPress", Prefab("KeyPress", "MainControl", "keyPress", "Right"));
-			Host.RegisterAsset("Prefabs/ChangeX", Prefab("ChangeX", "Action", "changeX", "5", "10", "15"));
+			Scenes.RegisterBlocks();
 			Host.LoadFirstScene("Boot");
 			Host.RunFrames(2);
 		}

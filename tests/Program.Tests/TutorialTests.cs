@@ -13,16 +13,13 @@ namespace Program.Tests
 {
 	public class TutorialTests : GameTest
 	{
-		// A block's prefab: an image with its follow and state scripts; a controller runs its program, an action
-		// block carries its value (dropdown) and sign (the "Button" child) on ChangeXBlock.
+		// A block's prefab: a controller runs its program, an action block carries its value (dropdown) and sign (the
+		// "Button" child) on ChangeXBlock.
 		static GameObject Prefab(string name, string tag, string blockType, string tab, params string[] options)
 		{
 			return Host.Asset(() =>
 			{
 				GameObject block = Scenes.Block(name, null, tag, blockType, 0, 0, options);
-				block.AddComponent<Image>();
-				block.AddComponent<BlockFollow>();
-				block.AddComponent<CodeBlockStateChange>();
 				block.GetComponent<DragAndSnap>().myTab = tab;
 				Dropdown dropdown = block.GetComponentInChildren<Dropdown>();
 				if (tag == "MainControl")
@@ -41,8 +38,6 @@ namespace Program.Tests
 					Host.Wire(dropdown.onValueChanged, change, "DropDownUpdate", dropdown);
 					Host.Wire(Scenes.Rect("Button", block.transform, -60, 0, 20, 20).gameObject.AddComponent<Button>().onClick, change, "SignUpdate");
 				}
-				if (dropdown)
-					dropdown.captionText.text = options[0];
 				Sides(block);
 				return block;
 			});
@@ -123,8 +118,7 @@ namespace Program.Tests
 			return script;
 		}
 
-		// LevelTwo with the palette, the input blocker, the menu button, the code panel's drop marker, the tutorial
-		// voices and what the test adds; loaded and run for its first second.
+		// LevelTwo with the palette, the tutorial voices and what the test adds; loaded and run for its first second.
 		static SceneManagement Level(Action extra)
 		{
 			PlayerPrefs.SetString("updated", "yesUpdated");
@@ -143,17 +137,6 @@ namespace Program.Tests
 				Tab("Looks");
 				Tab("Sensing");
 				Tab("Objects");
-				Scenes.Add<Image>("BlockMouse").gameObject.AddComponent<BlockClick>().notActive();
-				Scenes.Rect("BurgerMenu", null, 40, 740, 40, 40).gameObject.AddComponent<Button>();
-				GameObject panel = GameObject.Find("LoopCodePanel");
-				panel.GetComponent<BoxCollider>().center = new Vector3(0, 0, 10);
-				panel.GetComponent<CodePanelSetUp>().dropMarker = Scenes.Rect("DropMarker", panel.transform, 800, 650, 10, 10).gameObject;
-				panel.GetComponent<CodePanelSetUp>().dropMarker.AddComponent<TargetCollideCheck>();
-				foreach (DragAndSnap block in panel.GetComponentsInChildren<DragAndSnap>())
-				{
-					block.gameObject.AddComponent<CodeBlockStateChange>();
-					Sides(block.gameObject);
-				}
 				extra();
 			});
 			Host.LoadFirstScene("LevelTwo");
@@ -294,7 +277,7 @@ namespace Program.Tests
 				tutorial = Tutorial<TutorialSegment>("PointerTutorial", "ControlTab", "Loop");
 				tutorial.pointAtTutorial = true;
 				tutorial.myEndTrigger = Zone("EndTrigger", 6, 1, 2);
-				TriggerATutorial trigger = Zone("StartTrigger", 0, 3.5f, 5).AddComponent<TriggerATutorial>();
+				TriggerATutorial trigger = Zone("StartTrigger", 0, 4.5f, 4).AddComponent<TriggerATutorial>();
 				trigger.tutorialToStart = tutorial.gameObject;
 				trigger.reserveRemove = GameObject.Find("ChangeXIcon");
 				trigger.reserveRemove.GetComponent<PrefabClick>().reserve = 1;

@@ -73,6 +73,16 @@ namespace UnityEngine
 
 		internal Component AddComponent(Type type)
 		{
+			// a body or a character controller is there once at most, as Unity allows
+			if (type == typeof(Rigidbody) || type == typeof(Rigidbody2D) || type == typeof(CharacterController))
+			{
+				Component existing = GetComponent(type);
+				if (existing != null)
+				{
+					Debug.LogWarning("Can't add component '" + type.Name + "' to " + name + " because such a component is already added to the game object!");
+					return existing;
+				}
+			}
 			foreach (RequireComponent require in type.GetCustomAttributes<RequireComponent>(true))
 				if (require.type != null && GetComponent(require.type) == null)
 					AddComponent(require.type);
