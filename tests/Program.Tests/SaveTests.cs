@@ -1,5 +1,6 @@
 // J6 a saved level comes back when it starts, J7 the Save button, J13 finishing a level in the teleporter: offline
 // (ES2 files) and for a logged-in player online (ES2Web through the web stand-in).
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -187,8 +188,10 @@ namespace Program.Tests
 			Host.RunSeconds(3f);
 			Assert.Equal(new[] { true, true, false }, Level.levelCompPanel.GetComponent<LevelCompleteCode>().violumIcons.Select(i => i.activeSelf && i.GetComponent<Image>().sprite.name == "ViolumColor"));
 			string token = Manager.playerAuthToken;
+			List<string> waypoints = GameObject.Find("WaypointHolder").GetComponent<WayPointSend>().wayPointList;
 			if (online)
 			{
+				Assert.Contains("change_x_plus", waypoints);
 				Assert.Contains(server.Progress, p => p.Username == "amy" && p.Level == "LevelOne" && p.Percent == 100);
 				Assert.Contains(("school", "wayPointsLevelOneamy", token), server.Es2Files.Keys);
 				Assert.Contains(("school", "violumPurseamy", token), server.Es2Files.Keys);
@@ -197,6 +200,7 @@ namespace Program.Tests
 			}
 			else
 			{
+				Assert.Empty(waypoints);
 				Assert.Equal(4, ES2.Load<int>("Player1violumPurse.txt?tag=violumPurse"));
 				Assert.Equal(new[] { "LevelOne" }, ES2.LoadList<string>("Player1completedLevels.txt?tag=completedLevels"));
 				Assert.True(File.Exists(Path.Combine(dataPath, "Player1CompletedLevelsLevelOnecollectViolumData.txt")));
