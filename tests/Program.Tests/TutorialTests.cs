@@ -51,31 +51,6 @@ namespace Program.Tests
 					part.tag = "ControlSide";
 		}
 
-		// A palette tab: its panel, its tab button and its icons ("<Block>Icon" with PrefabClick).
-		static void Tab(string name, params GameObject[] prefabs)
-		{
-			GameObject panel = GameObject.Find(name + "Panel") ?? Scenes.Make(name + "Panel");
-			panel.AddComponent<RectTransform>();
-			CodePanelCode code = panel.AddComponent<CodePanelCode>();
-			code.panelMainPosition = GameObject.Find("PaletteOn").transform;
-			code.offPosition = GameObject.Find("PaletteOff").transform;
-			Transform tabs = GameObject.Find("TabPanel").transform;
-			code.myTab = Scenes.Rect(name + "Tab", tabs, 60 + 100 * tabs.childCount, 740, 90, 30).gameObject;
-			code.myTab.AddComponent<Image>();
-			code.myTab.AddComponent<Animator>();
-			Host.Wire(code.myTab.AddComponent<Button>().onClick, code, "ShowMe");
-			for (int i = 0; i < prefabs.Length; i++)
-			{
-				RectTransform icon = Scenes.Rect(prefabs[i].name + "Icon", panel.transform, 150, 650 - 60 * i, 160, 40);
-				icon.gameObject.AddComponent<AudioSource>();
-				PrefabClick click = icon.gameObject.AddComponent<PrefabClick>();
-				click.codeBlockPrefab = prefabs[i];
-				click.blockCount = 3;
-				click.myCounter = Scenes.Label("Count", icon, "").gameObject;
-				Scenes.Add<FindBlock>("Find", icon).gameObject.AddComponent<AudioSource>();
-			}
-		}
-
 		// A tutorial object as the level holds it (both tutorial classes hold these fields): the script with its voice,
 		// the text panel (first child), the magnifier, the pop-out, the pointer prefab and the steps, each "block [value
 		// [sign]]" (a block of the palette, or a thing to point at) with its messages and voices.
@@ -129,14 +104,12 @@ namespace Program.Tests
 			Host.RegisterScene("LevelTwo", () =>
 			{
 				Scenes.Level("LevelTwo");
-				Scenes.Rect("BlockHolder", null, 150, 400, 200, 600);
-				Scenes.Rect("PaletteOn", null, 150, 400, 10, 10);
-				Scenes.Rect("PaletteOff", null, -1000, 400, 10, 10);
-				Tab("Control", Prefab("KeyPress", "MainControl", "keyPress", "ControlTab", "Right", "Left"), Prefab("IfTouching", "MainControl", "ifTouching", "ControlTab"));
-				Tab("Motion", Prefab("ChangeX", "Action", "changeX", "MotionTab", "5", "10", "15"));
-				Tab("Looks");
-				Tab("Sensing");
-				Tab("Objects");
+				Tabs.Holders();
+				Tabs.Tab("Control", Prefab("KeyPress", "MainControl", "keyPress", "ControlTab", "Right", "Left"), Prefab("IfTouching", "MainControl", "ifTouching", "ControlTab"));
+				Tabs.Tab("Motion", Prefab("ChangeX", "Action", "changeX", "MotionTab", "5", "10", "15"));
+				Tabs.Tab("Looks");
+				Tabs.Tab("Sensing");
+				Tabs.Tab("Objects");
 				extra();
 			});
 			Host.LoadFirstScene("LevelTwo");
