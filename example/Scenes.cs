@@ -12,6 +12,7 @@ public static class Scenes
 	{
 		Host.RegisterScene("MainMenu", MainMenu);
 		Host.RegisterScene("LevelOne", () => Level("LevelOne"));
+		Host.RegisterScene("LoadingScene", LoadingScene);
 		RegisterBlocks();
 	}
 
@@ -74,6 +75,17 @@ public static class Scenes
 			door.text = Label(half + "Text", door.transform, "").gameObject;
 			door.isShowing = closed;
 		}
+	}
+
+	// The loading scene: its bar loads the level over it, and the level removes the loading scene.
+	public static void LoadingScene()
+	{
+		LoadingProgressBar bar = Add<LoadingProgressBar>("LoadingBar");
+		bar.loadingBar = Add<Image>("Fill", bar.transform).transform;
+		bar.loadingBar1 = Add<Image>("Bar1", bar.transform);
+		bar.loadingBar2 = Add<Image>("Bar2", bar.transform);
+		bar.speed = 10f;
+		Make("Canvas").AddComponent<MainMenuCanvasTrigger>().gManager = GameObject.Find("GameManager");
 	}
 
 	public static void MainMenu()

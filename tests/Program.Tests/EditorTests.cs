@@ -73,6 +73,7 @@ namespace Program.Tests
 			Recycle(violum);
 			Assert.Empty(scene.collectViolumSaveHandler.GetComponent<ViolumSave>().collectViolum);
 			Assert.Equal(0, scene.violumNeeded);
+			Assert.Equal("0", GameObject.Find("ViolumNeeded").GetComponent<Text>().text);
 			Assert.Empty(Host.Errors);
 		}
 
@@ -127,6 +128,47 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void LevelsOpenedFromTheirTilesComeUpAloneAndRestartAsThemselves()
+		{
+			Host.RegisterScene("LoadingScene", Scenes.LoadingScene);
+			Host.RegisterScene("PublishedScene", LevelBuilder);
+			OpenEditor();
+			foreach (string icon in new[] { "LoopIcon", "ViolumIcon", "TeleporterIcon" })
+				Place(icon, 500 + 100 * icon.Length, 500);
+			Host.Click("EditorBtn");
+			SaveAs("Castle");
+			Host.Click("EditorBtn");
+			Place("PlatformIcon", 700, 650);
+
+			// inside the editor: the level comes back with its characters, without the objects placed since
+			Host.Click("OpenBtn");
+			Host.RunSeconds(1f);
+			Host.Click(Tiles("OpenList").Single());
+			Assert.True(Host.RunUntil(() => Host.LoadedScenes.SequenceEqual(new[] { "LevelBuilder" }), 10f));
+			Host.RunSeconds(5f);
+			SceneManagement scene = GameObject.Find("SceneManagment").GetComponent<SceneManagement>();
+			Assert.Equal("LevelBuilder", SceneManager.GetActiveScene().name);
+			Assert.Equal("Loop(Clone)", scene.players.Single().name);
+			Assert.Equal(new[] { "RespawnPoint(Clone)", "Loop(Clone)", "Violum(Clone)", "Teleporter(Clone)" }, scene.userLevelSaveHandler.GetComponent<LevelObjects>().levelObjects.Select(o => o.name));
+			Assert.Null(GameObject.Find("Platform(Clone)"));
+
+			// from the main menu it opens to play, and its restart button starts it again
+			Host.RegisterScene("MainMenu", PlayMenu);
+			Host.Click("HomeBtn");
+			Host.RunSeconds(1f);
+			Host.Click("MyGamesBtn");
+			Host.RunSeconds(1f);
+			Host.Click(Tiles("GameThumbnailList").Single());
+			Assert.True(Host.RunUntil(() => Host.LoadedScenes.SequenceEqual(new[] { "PublishedScene" }), 10f));
+			Host.RunSeconds(5f);
+			Assert.Equal("PublishedScene", SceneManager.GetActiveScene().name);
+			Host.Click("RestartBtn");
+			GameManager manager = GameObject.Find("GameManager").GetComponent<GameManager>();
+			Assert.Equal(("PublishedScene", "PublishedLevelsPlay"), (manager.sceneToStart, manager.saveFolder));
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
 		public void OnlineLevelsAreListedWithTheirThumbnailsFromTheServer()
 		{
 			OpenEditor();
@@ -140,11 +182,16 @@ namespace Program.Tests
 			Server.Screenshot thumbnail = server.Screenshots.Single();
 			Assert.Equal(("draft_customlevel", "Castle", (byte)0x89), (thumbnail.Kind, thumbnail.Level, thumbnail.Png[0]));
 
+			Place("ViolumIcon", 800, 500);
+			SaveAs("Tower");
+			Host.RunSeconds(1f);
+			GameObject.Find("Save Button").GetComponent<SaveAll>().levelEditSave.GetComponentInChildren<LoadLevelBoxes>(true).itemsToLoad = 1;
 			Host.Click("Save Button");
 			Host.RunSeconds(1f);
-			GameObject tile = Tiles("GameThumbnailList").Single();
-			Assert.Equal("Castle", Name(tile));
-			Assert.Equal(new Vector2(1024, 768), tile.GetComponent<LevelBox>().thumbnail.GetComponent<RectTransform>().sizeDelta);
+			Host.Click("GameThumbnailMore");
+			Host.RunSeconds(1f);
+			Assert.Equal(new[] { "Tower", "Castle" }, Tiles("GameThumbnailList").Select(Name));
+			Assert.All(Tiles("GameThumbnailList"), t => Assert.Equal(new Vector2(1024, 768), t.GetComponent<LevelBox>().thumbnail.GetComponent<RectTransform>().sizeDelta));
 			Assert.Empty(Host.Errors);
 		}
 
@@ -248,6 +295,21 @@ namespace Program.Tests
 			Host.Wire(Scenes.Add<Button>("MyLevelsBtn").onClick, ownLevels, "SetActive", true);
 		}
 
+		// The menu's level select, whose "my games" view lists the published levels to play.
+		static void PlayMenu()
+		{
+			MainMenu();
+			levelSelectMenu select = Scenes.Add<levelSelectMenu>("LevelSelect");
+			select.mainGameBtn = Scenes.Add<Animator>("MainGamesBtn").gameObject;
+			select.myGameBtn = Scenes.Add<Animator>("MyGamesBtn").gameObject;
+			Host.Wire(select.myGameBtn.AddComponent<Button>().onClick, select, "GameBtnPressed");
+			select.ScrollView = Scenes.Add<ScrollRect>("ScrollView").gameObject;
+			select.MainGamesView = Scenes.Rect("MainGames", null, 0, 0, 600, 600);
+			select.MyGamesView = Scenes.Rect("MyGames", null, 0, 0, 600, 600);
+			LevelList(select.MyGamesView, "GameThumbnail", true);
+			select.MyGamesView.gameObject.SetActive(false);
+		}
+
 		// A list of own levels (LoadLevelBoxes) with its load-more button; its tiles are the prefab boxName.
 		static LoadLevelBoxes LevelList(Transform parent, string boxName, bool forLoad)
 		{
@@ -286,6 +348,12 @@ namespace Program.Tests
 				Scenes.Rect(name + "CodePos", null, 2000, 400, 10, 10);
 			MainMenuButton home = Scenes.Add<MainMenuButton>("HomeBtn");
 			Host.Wire(home.gameObject.AddComponent<Button>().onClick, home, "GoToMain");
+			LoadLevel restart = Scenes.Add<LoadLevel>("RestartBtn");
+			restart.gameObject.AddComponent<AudioSource>();
+			Host.Wire(restart.gameObject.AddComponent<Button>().onClick, restart, "ReloadCurrentLevel");
+			GameObject open = Scenes.Make("OpenLevelPanel", null, null, false);
+			LevelList(open.transform, "GameThumbnail", true).name = "OpenList";
+			Host.Wire(Scenes.Add<Button>("OpenBtn").onClick, open, "SetActive", true);
 
 			Transform bar = Scenes.Make("BuildBar").transform;
 			string[] items = { "Loop", "Violum", "Teleporter", "Platform", "MiniBot", "PowerSwitch" };

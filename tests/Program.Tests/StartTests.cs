@@ -57,21 +57,9 @@ namespace Program.Tests
 			Assert.Empty(Host.Errors);
 		}
 
-		// The loading scene of "continue": its bar loads the level over it, and the level removes the old scene.
-		static void LoadingScene()
-		{
-			LoadingProgressBar bar = Scenes.Add<LoadingProgressBar>("LoadingBar");
-			bar.loadingBar = Scenes.Add<Image>("Fill", bar.transform).transform;
-			bar.loadingBar1 = Scenes.Add<Image>("Bar1", bar.transform);
-			bar.loadingBar2 = Scenes.Add<Image>("Bar2", bar.transform);
-			bar.speed = 10f;
-			Scenes.Make("Canvas").AddComponent<MainMenuCanvasTrigger>().gManager = GameObject.Find("GameManager");
-		}
-
 		[Fact]
 		public void EachWayIntoALevelLoadsItsSceneAndRemovesTheOldOne()
 		{
-			Host.RegisterScene("LoadingScene", LoadingScene);
 			Host.RegisterScene("LevelBuilder", () => Scenes.Make("BuildBar"));
 			Start();
 

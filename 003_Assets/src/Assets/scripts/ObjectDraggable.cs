@@ -109,7 +109,7 @@ public class ObjectDraggable : MonoBehaviour, IDragHandler, IBeginDragHandler, I
 				{
 					sceneManager.GetComponent<SceneManagement>().collectViolumSaveHandler.GetComponent<ViolumSave> ().collectViolum.Remove(gameObject);
 					sceneManager.GetComponent<SceneManagement>().violumNeeded -= 1;
-					GameObject.Find("ViolumPanel").GetComponentInChildren<Text>().text = sceneManager.GetComponent<SceneManagement>().violumNeeded.ToString();
+					GameObject.Find("TeleportPanel").GetComponentInChildren<Text>().text = sceneManager.GetComponent<SceneManagement>().violumNeeded.ToString();
 				}
 				if(name.Contains("Teleporter"))
 				{

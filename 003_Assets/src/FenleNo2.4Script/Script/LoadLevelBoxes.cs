@@ -83,9 +83,15 @@ public class LoadLevelBoxes : MonoBehaviour {
 
             Texture2D temp = new Texture2D(0,0);
 
-            WWW www = new WWW("file://" + Application.persistentDataPath + "/" + playerID + "/" + saveFolder + "/" + customLevelNames[i] + "/thumbnail.png");
-            yield return www;
-            temp = www.texture;
+            if (gManager.GetComponent<GameManager>().onlineAccount == true)
+            {
+                yield return StartCoroutine(RunDownload(customLevelNames[i]));
+            } else
+            {
+                screenThumb = new WWW("file://" + Application.persistentDataPath + "/" + playerID + "/" + saveFolder + "/" + customLevelNames[i] + "/thumbnail.png");
+                yield return screenThumb;
+            }
+            temp = screenThumb.texture;
 
             Transform thumb = levelPanel.GetComponent<LevelBox>().thumbnail.transform;
             thumb.GetComponent<RawImage>().texture = temp;

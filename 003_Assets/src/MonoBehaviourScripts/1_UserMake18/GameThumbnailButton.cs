@@ -39,7 +39,7 @@ public class GameThumbnailButton : MonoBehaviour {
 	}
 	
 	IEnumerator LoadTheLevel (){
-		ao = SceneManager.LoadSceneAsync("LoadingScene", LoadSceneMode.Additive);
+		ao = SceneManager.LoadSceneAsync("LoadingScene");
 		ao.allowSceneActivation = true;
 		yield return null;
 		
@@ -102,7 +102,7 @@ public class GameThumbnailButton : MonoBehaviour {
 				gManager.GetComponent<GameManager>().sceneToStart = SceneManager.GetActiveScene().name;
 				gManager.GetComponent<GameManager>().levelToRemove = SceneManager.GetActiveScene().name;
 				gManager.GetComponent<GameManager>().shouldLoadLevel = true;
-			ao = SceneManager.LoadSceneAsync("LoadingScene", LoadSceneMode.Additive);
+			ao = SceneManager.LoadSceneAsync("LoadingScene");
 			ao.allowSceneActivation = true;
 			
 			}
