@@ -452,15 +452,16 @@ namespace Program.Tests
 			SceneManagement scene = Level();
 			ClickWorld(GameObject.Find("Loop"));
 			IfTutorial tutorial = Scenes.Make("IfTutorial", null, null, false).AddComponent<IfTutorial>();
-			tutorial.previousBlock = InPanel("Loop", "ChangeX");
+			GameObject anchor = tutorial.previousBlock = InPanel("Loop", "ChangeX");
 			scene.curentTutorial = tutorial.gameObject;
 			scene.tutorialRunning = true;
 
-			GameObject move = Under(tutorial.previousBlock, "Motion", "ChangeX", 1);
+			// an action block the tutorial does not wait for leaves its anchor
+			GameObject move = Under(anchor, "Motion", "ChangeX", 1);
 			Host.Click(move.transform.Find("Sign").gameObject);
 			Host.RunSeconds(1f);
-			Assert.Same(move, tutorial.previousBlock);
-			Assert.Same(InPanel("Loop", "ChangeX"), move.GetComponent<DragAndSnap>().topAttached);
+			Assert.Same(anchor, tutorial.previousBlock);
+			Assert.Same(anchor, move.GetComponent<DragAndSnap>().topAttached);
 			Dropdown keys = InPanel("Loop", "KeyPress").GetComponentInChildren<Dropdown>();
 			keys.value = keys.options.FindIndex(option => option.text == "Left");
 			Assert.Equal(KeyCode.LeftArrow, InPanel("Loop", "KeyPress").GetComponent<CodeBlockDrag>().setKey);

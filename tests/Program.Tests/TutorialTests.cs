@@ -106,7 +106,7 @@ namespace Program.Tests
 				Scenes.Level("LevelTwo");
 				Tabs.Holders();
 				Tabs.Tab("Control", Prefab("KeyPress", "MainControl", "keyPress", "ControlTab", "Right", "Left"), Prefab("IfTouching", "MainControl", "ifTouching", "ControlTab"));
-				Tabs.Tab("Motion", Prefab("ChangeX", "Action", "changeX", "MotionTab", "5", "10", "15"));
+				Tabs.Tab("Motion", Prefab("ChangeX", "Action", "changeX", "MotionTab", "5", "10", "15"), Prefab("ChangeY", "Action", "changeY", "MotionTab", "5"));
 				Tabs.Tab("Looks");
 				Tabs.Tab("Sensing");
 				Tabs.Tab("Objects");
@@ -227,6 +227,12 @@ namespace Program.Tests
 			Host.Click("MotionTab");
 			Assert.True(Host.RunUntil(() => Said(tutorial) == "ChangeX 0", 10f));
 			Host.RunSeconds(3f);
+			// a wrong block dropped under the if-block and taken out again leaves the tutorial waiting there
+			GameObject wrong = Drop("ChangeY", 800, 105);
+			Host.RunSeconds(1f);
+			Host.Drag(wrong, wrong.transform.position, new Vector2(800, 500));
+			Host.RunSeconds(1f);
+			Assert.Equal("ChangeX 0", Said(tutorial));
 			GameObject move = Drop("ChangeX", 800, 105);
 			Assert.True(Host.RunUntil(() => Said(tutorial) == "ChangeX 1", 5f));
 			move.GetComponentInChildren<Dropdown>().value = 1;

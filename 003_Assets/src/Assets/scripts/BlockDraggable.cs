@@ -537,8 +537,9 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 		{
 			if(this.gameObject.GetComponent<DragAndSnap>().topAttached == sceneMgr.GetComponent<SceneManagement>().curentTutorial.GetComponent<IfTutorial>().previousBlock)
 			{
-				sceneMgr.GetComponent<SceneManagement> ().curentTutorial.GetComponent<IfTutorial> ().previousBlock = this.gameObject;
 				sceneMgr.GetComponent<SceneManagement> ().curentTutorial.GetComponent<IfTutorial>().ResponseReceiver (GetComponent<DragAndSnap> ().blockType + "dropped");
+				if(sceneMgr.GetComponent<SceneManagement> ().curentTutorial.GetComponent<IfTutorial>().response)
+					sceneMgr.GetComponent<SceneManagement> ().curentTutorial.GetComponent<IfTutorial> ().previousBlock = this.gameObject;
 			}
 			yield break;
 		}
