@@ -569,8 +569,13 @@ namespace Program.Tests
 			Assert.Equal(1f, loop.transform.localScale.y);
 			Host.RunSeconds(2f);
 			ceiling.transform.position = new Vector3(loop.transform.position.x, 30f, 0f);
+			float standing = loop.transform.position.y;
 			Press(KeyCode.RightArrow, loop, 1f);
 			Assert.Equal(2f, loop.transform.localScale.y);
+			// grown, it stands on the floor, its feet where they were
+			Host.RunSeconds(2f);
+			Assert.True(loop.GetComponent<PlayerInput>().onGround);
+			Assert.Equal(standing + 0.5f * loop.GetComponent<CharacterController>().height, loop.transform.position.y, 2);
 			Assert.Empty(Host.Errors);
 		}
 

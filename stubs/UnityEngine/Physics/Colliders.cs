@@ -59,13 +59,15 @@ namespace UnityEngine
 			return PhysicsEngine.Box(transform, center, new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f));
 		}
 
-		// Moves axis by axis, stopped by the solid 3D colliders in the way; tells where it was blocked.
+		// Steps out of the solid 3D colliders it stands in, then moves axis by axis, stopped by those in the way; tells
+		// where it was blocked.
 		public CollisionFlags Move(Vector3 motion)
 		{
 			if (!enabled || destroyed || !gameObject.activeInHierarchy)
 				return CollisionFlags.None;
 			var hits = new List<Component>();
 			CollisionFlags flags;
+			transform.position += PhysicsEngine.PushOut(this, WorldBox());
 			transform.position += PhysicsEngine.Sweep(this, WorldBox(), motion, false, hits, out flags);
 			collisionFlags = flags;
 			foreach (Component hit in hits)

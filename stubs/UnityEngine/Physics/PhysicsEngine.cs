@@ -221,6 +221,33 @@ namespace UnityEngine
 			return solids;
 		}
 
+		// Pushes the box out of the solids it already overlaps, each time along the shorter way out on x or y (a
+		// character's overlap recovery); returns the motion made.
+		internal static Vector3 PushOut(Component mover, Bounds box)
+		{
+			Vector3 done = Vector3.zero;
+			foreach (Shape s in Solids(mover, false))
+			{
+				if (!Overlap(box, s.box, false, -Eps))
+					continue;
+				int axis = 0;
+				float push = float.MaxValue;
+				for (int k = 0; k < 2; k++)
+				{
+					float up = Get(s.box.max, k) - Get(box.min, k), down = Get(s.box.min, k) - Get(box.max, k);
+					float d = up < -down ? up : down;
+					if (Math.Abs(d) < Math.Abs(push))
+					{
+						axis = k;
+						push = d;
+					}
+				}
+				done = With(done, axis, Get(done, axis) + push);
+				box.center = With(box.center, axis, Get(box.center, axis) + push);
+			}
+			return done;
+		}
+
 		// Moves the box by the motion axis by axis (y, x, then z), stopping at the solid boxes in the way; returns the
 		// motion made, what it hit and where it was blocked.
 		internal static Vector3 Sweep(Component mover, Bounds box, Vector3 motion, bool twoD, List<Component> hits, out CollisionFlags flags)
