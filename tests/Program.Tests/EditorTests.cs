@@ -151,6 +151,11 @@ namespace Program.Tests
 			Assert.Equal("Loop(Clone)", scene.players.Single().name);
 			Assert.Equal(new[] { "RespawnPoint(Clone)", "Loop(Clone)", "Violum(Clone)", "Teleporter(Clone)" }, scene.userLevelSaveHandler.GetComponent<LevelObjects>().levelObjects.Select(o => o.name));
 			Assert.Null(GameObject.Find("Platform(Clone)"));
+			Host.Click("OpenBtn");
+			Host.RunSeconds(1f);
+			Host.Click(Tiles("OpenList").Single());
+			Host.RunSeconds(6f);
+			Assert.Single(Host.FindAll<Transform>(), t => t.name == "Teleporter(Clone)");
 
 			// from the main menu it opens to play, and its restart button starts it again
 			Host.RegisterScene("MainMenu", PlayMenu);

@@ -57,6 +57,13 @@ public class GameThumbnailButton : MonoBehaviour {
 		string levelName = levelNameinbox.Replace(" ", "_");
 		if(levelName != string.Empty){
 			
+			if(sceneManager && sceneManager.GetComponent<SceneManagement>().isUserMadeLevel){
+				sceneManager.GetComponent<SceneManagement>().changeOfScene = true;
+				levelObjectsToDestroy = sceneManager.GetComponent<SceneManagement>().userLevelSaveHandler.GetComponent<LevelObjects>().levelObjects;
+				for(int i = 0;  i < levelObjectsToDestroy.Count; i++){
+					Destroy (levelObjectsToDestroy[i]);
+				}
+			}
 				
 			
 			if(gManager.GetComponent<GameManager>().playOnly == true){
