@@ -128,6 +128,17 @@ namespace Program.Tests
 			Assert.NotNull(GameObject.Find("Violum2"));
 			Assert.Equal(new[] { 15f }, Program.actions.Select(a => a.value));
 			Save();
+			if (online)
+			{
+				// a save the server can't take counts only the five savers that had nothing to send, not the code panels
+				string url = Manager.schoolUrl;
+				Manager.schoolUrl = url + "/down";
+				Host.RunUntil(() => !Level.saveProgress.activeSelf, 5f);
+				Host.Click("Save Button");
+				Host.RunSeconds(3f);
+				Assert.Equal(5, Level.saveProgress.GetComponent<SaveProgressDisplay>().stepCount);
+				Manager.schoolUrl = url;
+			}
 
 			// a saved active player not in the level yet (as an own level's, made by its loader) is waited for
 			Loop.name = "NotYetLoop";

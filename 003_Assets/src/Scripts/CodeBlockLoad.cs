@@ -309,7 +309,6 @@ public class CodeBlockLoad : MonoBehaviour {
 		if (gManager.GetComponent<GameManager> ().onlineAccount) {
 			print ("online save");
 			yield return StartCoroutine (UploadCodeBlockData (savedBlocksSetList, "CodePanels" + mySaveFile + levelName));
-			saveProgress.GetComponent<SaveProgressDisplay> ().UpdateCount ();
 		} else {
 			ES2.Save (savedBlocksSetList, playerID + saveFolder + levelName + mySaveFile + "CodePanels.txt?tag=CodePanels" + levelName);
 			print ("i saved with " + mySaveFile);
@@ -337,10 +336,10 @@ public class CodeBlockLoad : MonoBehaviour {
 
 		ES2Web web = new ES2Web(myURL + "&tag=" + authToken);
 
-		yield return StartCoroutine(web.Delete());
-
 		if (savedBlocksSetList.Count > 0) {
 			yield return StartCoroutine(web.Upload(savedBlocksSetList));
+		} else {
+			yield return StartCoroutine(web.Delete());
 		}
 		while (web.errorCode == "00" && uploadTry < 5)
 		{
@@ -350,6 +349,9 @@ public class CodeBlockLoad : MonoBehaviour {
 		}
 		
 		print ("ot of while try is " + uploadTry + "name is " + transform.parent.name);
+		if (!web.isError) {
+			sceneManager.GetComponent<SceneManagement> ().saveProgress.GetComponent<SaveProgressDisplay> ().UpdateCount ();
+		}
 		yield return null;
 	}
 
