@@ -190,6 +190,13 @@ namespace Program.Tests
 			Place("ViolumIcon", 800, 500);
 			SaveAs("Tower");
 			Host.RunSeconds(1f);
+			// a level saved while the stored names can't be had leaves them as they are
+			string url = manager.schoolUrl;
+			manager.schoolUrl = url + "/down";
+			Host.Click("Save Button");
+			Host.RunSeconds(1f);
+			manager.schoolUrl = url;
+			Type("Moat", "SaveNameButton");
 			GameObject.Find("Save Button").GetComponent<SaveAll>().levelEditSave.GetComponentInChildren<LoadLevelBoxes>(true).itemsToLoad = 1;
 			Host.Click("Save Button");
 			Host.RunSeconds(1f);

@@ -15,6 +15,7 @@ public class SaveOwnLevel : MonoBehaviour
     private string authToken;
 
     private string myURL;
+    private bool namesUnknown; // the stored names could not be downloaded
 
     public GameObject tooLongNote;
     public GameObject onlyLettersNote;
@@ -144,6 +145,7 @@ public class SaveOwnLevel : MonoBehaviour
 
             yield return StartCoroutine(web.Download());
         }
+        namesUnknown = web.errorCode == "00";
     
         if(web.isError) 
         {
@@ -240,7 +242,7 @@ public class SaveOwnLevel : MonoBehaviour
         myURL = gManager.GetComponent<GameManager>().schoolUrl;
         authToken = gManager.GetComponent<GameManager>().playerAuthToken;
 
-        if (customLevelNames.Count > 0)
+        if (customLevelNames.Count > 0 && !namesUnknown)
         {
             if (gManager.GetComponent<GameManager>().onlineAccount)
             {
