@@ -134,7 +134,9 @@ public static class Scenes
 		input.canMoveHorizontally = true;
 		input.canMoveVertically = true;
 		input.jumpHeight = 0f;
-		ProgrammableObject programmable = character.GetComponent<ProgrammableObject>() ?? character.AddComponent<ProgrammableObject>();
+		ProgrammableObject programmable = character.GetComponent<ProgrammableObject>();
+		if (programmable == null)
+			programmable = character.AddComponent<ProgrammableObject>();
 		programmable.originalLayer = "Player";
 		programmable.speedDelay = new float[] { 10f, 20f, 30f };
 		programmable.myHighlight = Make("Highlight", character.transform, null, false);
