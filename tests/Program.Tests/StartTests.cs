@@ -27,9 +27,12 @@ namespace Program.Tests
 			// a save of the first versions, under the old folder name
 			ES2.Save(12, "player1violumPurse.txt?tag=violumPurse");
 			ES2.Save(new System.Collections.Generic.List<string> { "LevelOne" }, "player1completedLevels.txt?tag=completedLevels");
+			Directory.CreateDirectory(Path.Combine(dataPath, "player1", "MainLevels"));
+			Directory.CreateDirectory(Path.Combine(dataPath, "player1 copy"));
 			Start();
 			Assert.Equal("yesUpdated", PlayerPrefs.GetString("updated"));
 			Assert.True(File.Exists(Path.Combine(dataPath, "Player1violumPurse.txt")));
+			Assert.True(Directory.Exists(Path.Combine(dataPath, "Player1", "MainLevels")) && Directory.Exists(Path.Combine(dataPath, "Player1 copy")));
 			Assert.True(GameObject.Find("UpdateNote").activeSelf);
 			Assert.Equal(12, Manager.violumPurse);
 			Assert.Equal(2, Manager.unlockedLevel);

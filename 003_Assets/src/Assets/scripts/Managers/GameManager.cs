@@ -81,7 +81,7 @@ public class GameManager : MonoBehaviour
 		foreach (DirectoryInfo f in dInfo) {
 			if (f.Name.Contains ("player1")) {
 				print (Application.persistentDataPath +"/"+f.Name);
-				System.IO.Directory.Move (Application.persistentDataPath +"/"+f.Name, Application.persistentDataPath +"/Player1");
+				System.IO.Directory.Move (Application.persistentDataPath +"/"+f.Name, Application.persistentDataPath +"/"+f.Name.Replace("player1","Player1"));
 			}
 		}
 
