@@ -204,6 +204,18 @@ namespace Program.Tests
 			Host.RunSeconds(1f);
 			Assert.Equal(new[] { "Tower", "Castle" }, Tiles("GameThumbnailList").Select(Name));
 			Assert.All(Tiles("GameThumbnailList"), t => Assert.Equal(new Vector2(1024, 768), t.GetComponent<LevelBox>().thumbnail.GetComponent<RectTransform>().sizeDelta));
+
+			// a level whose thumbnail is gone from the server is listed all the same
+			var form = new WWWForm();
+			form.AddField("auth_token", manager.playerAuthToken);
+			form.AddField("id", thumbnail.Id);
+			Assert.Null(new WWW("http://school.example/api/delete-screenshot", form).error);
+			GameObject.Find("SaveOwnLevel").GetComponent<SaveOwnLevel>().CloseWindow();
+			Host.Click("Save Button");
+			Host.RunSeconds(1f);
+			Host.Click("GameThumbnailMore");
+			Host.RunSeconds(1f);
+			Assert.Equal(new[] { "Tower", "Castle" }, Tiles("GameThumbnailList").Select(Name));
 			Assert.Empty(Host.Errors);
 		}
 

@@ -91,7 +91,8 @@ public class LoadLevelBoxes : MonoBehaviour {
                 screenThumb = new WWW("file://" + Application.persistentDataPath + "/" + playerID + "/" + saveFolder + "/" + customLevelNames[i] + "/thumbnail.png");
                 yield return screenThumb;
             }
-            temp = screenThumb.texture;
+            if (screenThumb != null)
+                temp = screenThumb.texture;
 
             Transform thumb = levelPanel.GetComponent<LevelBox>().thumbnail.transform;
             thumb.GetComponent<RawImage>().texture = temp;
@@ -200,7 +201,13 @@ public class LoadLevelBoxes : MonoBehaviour {
         WWW www = new WWW("http://school.example/api/screenshots.json?auth_token=" + authToken + "&kind=" + kind + "&level=" + levelName);
         yield return www;
         print("not yielding");
-        onlineShotUrl = JsonUtility.FromJson<parseJSON>(www.text).screenshot_url[0];
+        List<string> shotUrls = string.IsNullOrEmpty(www.error) ? JsonUtility.FromJson<parseJSON>(www.text).screenshot_url : new List<string>();
+        if (shotUrls.Count == 0)
+        {
+            screenThumb = null; // no thumbnail stored: the box keeps a blank one
+            yield break;
+        }
+        onlineShotUrl = shotUrls[0];
         screenThumb = new WWW(onlineShotUrl);
         yield return screenThumb;
 
@@ -243,7 +250,8 @@ public class LoadLevelBoxes : MonoBehaviour {
                 screenThumb = new WWW("file://" + Application.persistentDataPath + "/" + playerID + "/" + saveFolder + "/" + customLevelNames[i] + "/thumbnail.png");
                 yield return screenThumb;
             }
-            temp = screenThumb.texture;
+            if (screenThumb != null)
+                temp = screenThumb.texture;
             
             Transform thumb = levelPanel.GetComponent<LevelBox>().thumbnail.transform;
             thumb.GetComponent<RawImage>().texture = temp;
