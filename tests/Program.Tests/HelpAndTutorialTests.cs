@@ -92,6 +92,33 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void EasyTutorialEndsWhenItsLastStepIsInvokedOrSkippedAndOnAReplay()
+		{
+			EasyTutorial invoked = null, skipped = null;
+			Host.RegisterScene("Lesson", () =>
+			{
+				invoked = EasyTutorial("Invoked", new TutorialStep { waitForInvoke = true }, new TutorialStep { waitForInvoke = true });
+				skipped = EasyTutorial("Skipped", new TutorialStep { waitForInvoke = true }, new TutorialStep { waitForInvoke = true });
+			});
+			Host.LoadFirstScene("Lesson");
+
+			Host.RunFrames(2);
+			invoked.InvokeStep(0);
+			skipped.InvokeStep(0);
+			Host.RunFrames(1);
+			invoked.InvokeStep(1);
+			skipped.SkipCurrentStep();
+			Host.RunFrames(2);
+			Assert.False(invoked.enabled);
+			Assert.False(skipped.enabled);
+			// a replay finds every step skipped and ends again
+			skipped.enabled = true;
+			Host.RunFrames(3);
+			Assert.False(skipped.enabled);
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
 		public void DemoButtonsDriveTheTutorial()
 		{
 			Host.RegisterScene("Demo", () =>

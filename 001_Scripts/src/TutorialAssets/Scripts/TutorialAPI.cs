@@ -454,7 +454,7 @@ public class EasyTutorial : MonoBehaviour
 				SkipCurrentStep();
 			}
 			currentStep++;
-			while (steps[currentStep].IsSkipped())
+			while (currentStep < steps.Length - 1 && steps[currentStep].IsSkipped())
 			{
 				currentStep++;
 			}
@@ -516,7 +516,7 @@ public class EasyTutorial : MonoBehaviour
 
 	public virtual void SkipStep(int stepId)
 	{
-		if (stepId < steps.Length - 1)
+		if (stepId < steps.Length)
 		{
 			steps[stepId].Skip();
 		}
@@ -529,7 +529,7 @@ public class EasyTutorial : MonoBehaviour
 
 	public virtual void InvokeStep(int stepId)
 	{
-		if (stepId < steps.Length - 1)
+		if (stepId < steps.Length)
 		{
 			steps[stepId].Invoke();
 		}
@@ -542,7 +542,7 @@ public class EasyTutorial : MonoBehaviour
 
 	public virtual void GoToStep(int stepId)
 	{
-		if (stepId < steps.Length - 1)
+		if (stepId < steps.Length)
 		{
 			currentStep = stepId - 1;
 			NextStep();
