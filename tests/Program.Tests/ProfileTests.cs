@@ -17,6 +17,7 @@ namespace Program.Tests
 			ES2.Save(new List<string> { "LevelOne", "LevelTwo" }, "Player1completedLevels.txt?tag=completedLevels");
 			Directory.CreateDirectory(Path.Combine(dataPath, "Player1", "MainLevels", "LevelOne"));
 			ES2.Save(7, "Player2violumPurse.txt?tag=violumPurse");
+			ES2.Save(new List<string> { "Player1" }, "Player2CustomLevelsPlayer1sceneManager.txt?tag=sceneManagerPlayer1"); // Player2's own level "Player1"
 			StartMenu();
 			var gm = GameObject.Find("GameManager").GetComponent<GameManager>();
 			var loop = GameObject.Find("Loop").GetComponent<MeshRenderer>();
@@ -56,6 +57,7 @@ namespace Program.Tests
 			Assert.Equal(0, PlayerPrefs.GetInt("Player1Image"));
 			Assert.Empty(Directory.GetFileSystemEntries(dataPath, "Player1*"));
 			Assert.True(File.Exists(Path.Combine(dataPath, "Player2violumPurse.txt")));
+			Assert.True(File.Exists(Path.Combine(dataPath, "Player2CustomLevelsPlayer1sceneManager.txt")));
 			Assert.Equal("", gm.playerID);
 			Assert.Equal("click to log in", Label("CurrentText"));
 			Assert.Null(GameObject.Find("ReallyDelete"));

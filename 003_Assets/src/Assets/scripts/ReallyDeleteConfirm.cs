@@ -61,7 +61,7 @@ public class ReallyDeleteConfirm : MonoBehaviour
         DirectoryInfo[] dInfo = info.GetDirectories();
         foreach (DirectoryInfo dir in dInfo)
         {
-            if (dir.Name.Contains(delName))
+            if (dir.Name.StartsWith(delName))
             {
                 print(Application.persistentDataPath + "/" + dir.Name);
 
@@ -72,7 +72,7 @@ public class ReallyDeleteConfirm : MonoBehaviour
 
         foreach (FileInfo f in fInfo)
         {
-            if (f.Name.Contains(delName))
+            if (f.Name.StartsWith(delName))
             {
                 print(Application.persistentDataPath + "/" + f.Name);
 
