@@ -247,6 +247,23 @@ namespace Program.Tests
 			Assert.Empty(Host.Errors);
 		}
 
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void ATutorialWithoutAStartVoiceGoesOnToItsFirstStep(bool ifTutorial)
+		{
+			MonoBehaviour tutorial = null;
+			Level(() =>
+			{
+				tutorial = ifTutorial ? Tutorial<IfTutorial>("IfTutorial", "IfTouching") : Tutorial<TutorialSegment>("BlockTutorial", "KeyPress");
+				((dynamic)tutorial).startVoice = null;
+				GameObject.Find("SceneManagment").GetComponent<SceneManagement>().startWithTutorial = tutorial.gameObject;
+			});
+
+			Assert.True(Host.RunUntil(() => Said(tutorial) == "Click Loop to open the code panel", 10f));
+			Assert.Empty(Host.Errors);
+		}
+
 		[Fact]
 		public void TriggerZoneStartsItsTutorialOnceGroundedAndTheEndTriggerTheNextStep()
 		{

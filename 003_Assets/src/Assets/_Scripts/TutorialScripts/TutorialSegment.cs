@@ -456,7 +456,7 @@ public partial class TutorialSegment : MonoBehaviour {
             GetComponent<AudioSource>().clip = voice;
             GetComponent<AudioSource>().Play();
 
-            audioLength = GetComponent<AudioSource>().clip.length;
+            audioLength = startVoice != null ? startVoice.length : 0;
             yield return new WaitForSeconds(audioLength);
 
 

@@ -385,7 +385,7 @@ public class IfTutorial : MonoBehaviour {
 			voice = startVoice;
 			GetComponent<AudioSource>().clip = voice;
 			GetComponent<AudioSource>().Play();
-			audioLength = GetComponent<AudioSource>().clip.length;
+			audioLength = startVoice ? startVoice.length : 0;
 			yield return new WaitForSeconds(audioLength);
 			yield return new WaitForSeconds (1f);
 			if (sceneManager.GetComponent<SceneManagement>().activeCodePanel&& sceneManager.GetComponent<SceneManagement>().activeCodePanel.name == tutObject.name+"CodePanel")
