@@ -132,7 +132,7 @@ public class NeedSwitch : MonoBehaviour
         pointer.transform.position = pointerStart.position;
 
         //if the objects panel wasnt open they have to open it
-        if (sceneManager.GetComponent<SceneManagement>().activePanel.name != objectTab.name)
+        if (sceneManager.GetComponent<SceneManagement>().activePanel.name != objectTab.name.Replace("Tab", "Panel"))
         {
 
             GetComponentInChildren<Text>().text = "Click the Objects Tab";
