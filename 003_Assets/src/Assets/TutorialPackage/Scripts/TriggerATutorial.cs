@@ -10,6 +10,7 @@ public partial class TriggerATutorial : MonoBehaviour {
 	public GameObject reserveRemove; //this is so I can decrease the available reserve on a prefab click button - for use with teaching machines
 
 	GameObject sceneManager;
+	bool triggered;
 
 	// Use this for initialization
 	void Start () {
@@ -35,8 +36,9 @@ public partial class TriggerATutorial : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D (Collider2D other) {
-		if (other.transform.parent.tag == "Player")
+		if (!triggered && other.transform.parent && other.transform.parent.tag == "Player")
 		{
+			triggered = true;
 			StartCoroutine(RunTrigger(other.transform.parent.gameObject));
 		}
 	}
