@@ -83,7 +83,12 @@ namespace Program.Tests
 			OpenEditor();
 			Place("LoopIcon", 600, 500);
 			Place("ViolumIcon", 800, 500);
+			// both menus up while the thumbnail is taken: both show again after it
+			GameObject testMenu = GameObject.Find("EditorBtn").GetComponent<TriggerEditorMode>().testMenu;
+			testMenu.SetActive(true);
 			SaveAs("Castle");
+			Assert.True(GameObject.Find("MenuPanel").GetComponent<Image>().enabled && testMenu.GetComponent<Image>().enabled);
+			testMenu.SetActive(false);
 			Host.Click("EditorBtn");
 			Assert.True(GameObject.Find("NeedTeleporter") && !GameObject.Find("NeedPlayer") && !GameObject.Find("NeedViolum"));
 			GameObject platform = Place("PlatformIcon", 700, 600);

@@ -42,6 +42,7 @@ public GameObject levelProgress;
 
 			var menu = GameObject.Find ("MenuPanel");
 			var testMenu = GameObject.Find ("TestMenuPanel");
+			menuImages = new Image[0];
 			if (menu) {
 				menuImages = menu.GetComponentsInChildren<Image> ();
 				foreach (Image c in menuImages) {
@@ -49,7 +50,7 @@ public GameObject levelProgress;
 				}
 			}
 			if (testMenu) {
-				menuImages = testMenu.GetComponentsInChildren<Image> ();
+				menuImages = menuImages.Concat (testMenu.GetComponentsInChildren<Image> ()).ToArray ();
 				foreach (Image c in menuImages) {
 					c.enabled = false;
 				}
