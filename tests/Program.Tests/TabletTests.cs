@@ -82,7 +82,17 @@ namespace Program.Tests
 		[Fact]
 		public void OnlineShotGoesToTheServerAndTheGalleryComesFromIt()
 		{
-			LogIn(Level());
+			GameManager gm = Level();
+			LogIn(gm);
+			// a shot the server refuses (the login ran out after it was taken) stays open to be saved again
+			Host.Click("CameraButton");
+			Host.RunFrames(3);
+			string token = gm.playerAuthToken;
+			gm.playerAuthToken = "expired";
+			Host.Click("Save");
+			Host.RunSeconds(0.3f);
+			Assert.True(GameObject.Find("CameraButton").GetComponent<ScreenShot>().cameraPanel.activeSelf);
+			gm.playerAuthToken = token;
 			TakeAndSave("Bridge", "over lava");
 			Server.Screenshot stored = server.Screenshots.Single();
 			Assert.Equal(("Bridge", "over lava", "LevelOne", "gameplay"), (stored.Title, stored.Description, stored.Level, stored.Kind));

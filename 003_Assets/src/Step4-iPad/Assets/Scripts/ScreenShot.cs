@@ -428,6 +428,9 @@ public class ScreenShot : MonoBehaviour {
 
 			print(wwwUpload.text);
 
+			if (!string.IsNullOrEmpty(wwwUpload.error)) {
+				yield break; //not saved: the shot stays open to save again
+			}
 
 		}else{
 
