@@ -248,6 +248,7 @@ namespace Program.Tests
 				Assert.Equal("DoorOff", laserDoor.GetComponent<SpriteRenderer>().sprite.name);
 				Host.RunSeconds(0.2f);
 				Assert.Equal(!gameLoop, laserDoor.laser1.activeSelf);
+				Assert.Equal(!gameLoop, power.powerState);
 				Host.RunSeconds(6f);
 				Assert.True(platformBox.enabled && tiles.enabled && laserDoor.laser1.activeSelf);
 			}

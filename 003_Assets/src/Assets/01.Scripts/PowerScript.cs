@@ -112,7 +112,6 @@ public class PowerScript : MonoBehaviour {
 					case "LaserDoor":
 						mySwitchObject.GetComponent<LaserDoor>().LaserDoorOff ();
 						yield return new WaitForSeconds(0.1f);
-						powerState = true;
 						if (!usinGameLoop){
 						powerState = true;
 						mySwitchObject.GetComponent<LaserDoor>().LaserDoorOn ();
