@@ -174,6 +174,10 @@ namespace Program.Tests
 			Transform loop = GameObject.Find("Loop").transform, lift = GameObject.Find("Lift").transform;
 			Put(loop.gameObject, -30f, lift.position.y + 1.25f);
 			Assert.Same(lift, loop.parent);
+			Put(loop.gameObject, -30f, lift.position.y + 3f);
+			Assert.Null(loop.parent);
+			Put(loop.gameObject, -30f, lift.position.y + 1.25f);
+			Assert.Same(lift, loop.parent);
 			lift.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, -2f);
 			Assert.True(Host.RunUntil(() => loop.parent == null, 8f));
 			Assert.Equal(1.75f, lift.position.y, 3);

@@ -58,6 +58,9 @@ public class MovingPlatform : MonoBehaviour
 	{
 		if (coll.gameObject.tag == "Player") {
 			myPassengers.Remove (coll.gameObject);
+			if (coll.gameObject.transform.parent == transform) {
+				coll.gameObject.transform.parent = null;
+			}
 		}
 
 		if (coll.gameObject.tag == "Ground") {
