@@ -145,6 +145,8 @@ namespace Program.Tests
 				mover.horizontalChange = 10f;
 				mover.lerpTime = 2f;
 				GameObject.Find("MovingPlatformsSave").GetComponent<MovingPlatformsSave>().allMovingPlatforms.Add(platform);
+				Scenes.Make("Ledge").AddComponent<BoxCollider>().size = new Vector3(30f, 0.5f, 1f);
+				GameObject.Find("Ledge").transform.position = new Vector3(25f, 3f, 0f);
 				ProgrammableObject rider = Scenes.Character("Switch", new Vector3(30f, 6.15f, 0f));
 				rider.GetComponent<CharacterController>().center = new Vector3(0f, 1.1f, 0f);
 				rider.gameObject.AddComponent<BoxCollider>().center = new Vector3(0f, 1.1f, 0f);

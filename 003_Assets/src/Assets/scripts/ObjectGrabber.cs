@@ -45,6 +45,7 @@ public class ObjectGrabber : MonoBehaviour
 								GetComponent<BoxCollider>().enabled = false;
 							}
 							transform.SetParent(hitD.collider.transform);
+							break;
 						}
 						else
 						{
@@ -62,7 +63,10 @@ public class ObjectGrabber : MonoBehaviour
 			else
 			{
 				transform.parent = playerParent;
-				GetComponent<PlayerInput>().myCarrier = null;
+				if(GetComponent<PlayerInput>())
+				{
+					GetComponent<PlayerInput>().myCarrier = null;
+				}
 			}
 		}
 	}
