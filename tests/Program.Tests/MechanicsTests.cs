@@ -90,6 +90,12 @@ namespace Program.Tests
 			Host.RunSeconds(1.1f);
 			Assert.Equal(5f, loop.transform.position.x);
 			Assert.True(loop.GetComponent<PlayerInput>().iCanMove);
+
+			// with a second character still at the first checkpoint, both checkpoints stay selected (as play mode sets them)
+			scene.players.Add(GameObject.Find("MiniBot"));
+			scene.SetActiveRespawn();
+			Assert.True(first.selected);
+			Assert.True(second.selected);
 			Assert.Empty(Host.Errors);
 		}
 

@@ -179,6 +179,7 @@ public class SceneManagement : MonoBehaviour
 			for (int j = 0; j < players.Count; j++) {
 				if(players[j].GetComponent<ProgrammableObject>().currentRespawn == respawns[i].GetComponentInChildren<RespawnScript>().myRespawnNumber){
 					respawns[i].transform.GetChild(0).gameObject.GetComponent<SpawnPoint>().selected = true;
+					break;
 				}else{
 					respawns[i].transform.GetChild(0).gameObject.GetComponent<SpawnPoint>().selected = false;
 				}
