@@ -108,6 +108,7 @@ namespace Program.Tests
 			Touch(Loop, "Violum");
 			Loop.position = new Vector3(7f, 1f, 0f);
 			GameObject.Find("ChangeX").GetComponentInChildren<Dropdown>().value = 2;
+			GameObject.Find("Switch").SetActive(false);
 			Save();
 			Assert.True(GameObject.Find("Save Button").GetComponent<AudioSource>().isPlaying);
 			Assert.Equal("LevelOne", PlayerPrefs.GetString("MainSavedLevel"));
@@ -127,6 +128,7 @@ namespace Program.Tests
 			Assert.Null(GameObject.Find("Violum"));
 			Assert.NotNull(GameObject.Find("Violum2"));
 			Assert.Equal(new[] { 15f }, Program.actions.Select(a => a.value));
+			Assert.False(Level.players[1].activeSelf);
 			Save();
 			if (online)
 			{

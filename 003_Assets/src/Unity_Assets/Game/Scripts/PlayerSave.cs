@@ -74,8 +74,8 @@ public class PlayerSave : MonoBehaviour {
 				allPlayers[i].GetComponent<ProgrammableObject>().currentRespawn = savedPlayerList[i].playerRespawn;
 
 				allPlayers[i].SetActive(savedPlayerList[i].isActive);
-				allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>().enabled = savedPlayerList[i].tutorialTriggerActive;
-				allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>().tutorialTriggerName = savedPlayerList[i].tutorialTriggerName;
+				allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>(true).enabled = savedPlayerList[i].tutorialTriggerActive;
+				allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>(true).tutorialTriggerName = savedPlayerList[i].tutorialTriggerName;
 			}
 			sceneManager.GetComponent<SceneManagement>().ActivateTheActive();
 		}
@@ -104,8 +104,8 @@ public class PlayerSave : MonoBehaviour {
 				playerScale = allPlayers[i].transform.localScale,
                                 playerRespawn = allPlayers[i].GetComponent<ProgrammableObject>().currentRespawn,
 				isActive = allPlayers[i].activeSelf,
-				tutorialTriggerActive=allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>().enabled,
-                                tutorialTriggerName=allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>().tutorialTriggerName,
+				tutorialTriggerActive=allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>(true).enabled,
+                                tutorialTriggerName=allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>(true).tutorialTriggerName,
 
 			});
 
@@ -163,8 +163,8 @@ public class PlayerSave : MonoBehaviour {
 					allPlayers[i].GetComponent<ProgrammableObject>().currentRespawn = savedPlayerList[i].playerRespawn;
 
 					allPlayers[i].SetActive(savedPlayerList[i].isActive);
-					allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>().enabled = savedPlayerList[i].tutorialTriggerActive;
-					allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>().tutorialTriggerName = savedPlayerList[i].tutorialTriggerName;
+					allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>(true).enabled = savedPlayerList[i].tutorialTriggerActive;
+					allPlayers[i].GetComponentInChildren<ObjectTutorialCollider>(true).tutorialTriggerName = savedPlayerList[i].tutorialTriggerName;
 
 					print(allPlayers[i].name + "  respy " + allPlayers[i].GetComponent<ProgrammableObject>().currentRespawn);
 				}
