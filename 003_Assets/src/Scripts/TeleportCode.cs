@@ -38,7 +38,10 @@ public class TeleportCode : MonoBehaviour {
 		gManager = GameObject.Find("GameManager");
 		progressHolder = GameObject.Find ("LevelProgressHolder");
 		wayPointTracker = GameObject.Find ("WaypointHolder");
+	}
 
+	void OnEnable()
+	{
 		TriggerEditorMode.enterEditorMode += EnterEditorMode;
 		TriggerEditorMode.enterPlayMode += EnterPlayMode;
 		DragBtn.enterDragMode += EnterDragMode;
@@ -256,7 +259,7 @@ public class TeleportCode : MonoBehaviour {
 				switchThrough = true;
 			}
 
-			if (other.gameObject.transform.parent.tag == "Player") {
+			if (other.gameObject.transform.parent && other.gameObject.transform.parent.tag == "Player") {
 				
 				manager.GetComponent<SceneManagement>().activePlayer = other.gameObject.transform.parent.gameObject;
 

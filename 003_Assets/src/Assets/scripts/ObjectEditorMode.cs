@@ -5,7 +5,7 @@ public class ObjectEditorMode : MonoBehaviour
 	public GameObject myTrashDetector;
 	public GameObject editorDragger;
 	// Use this for initialization
-	void Start ()
+	void OnEnable ()
 	{
 		TriggerEditorMode.enterEditorMode += EnterEditorMode;
 		TriggerEditorMode.enterPlayMode += EnterPlayMode;

@@ -9,7 +9,7 @@ public class PlatformLoader : MonoBehaviour
 	public GameObject removeButton;
 	public GameObject myTrashDetector;
 	// Use this for initialization
-	void Start ()
+	void OnEnable ()
 	{
 		TriggerEditorMode.enterEditorMode += EnterEditorMode;
 		TriggerEditorMode.enterPlayMode += EnterPlayMode;

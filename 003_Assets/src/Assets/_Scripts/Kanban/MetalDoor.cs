@@ -17,13 +17,18 @@ public class MetalDoor : MonoBehaviour {
 	
 		sceneManager = GameObject.Find("SceneManagment");
 
-		TriggerEditorMode.enterEditorMode += EnterEditorMode;
-		TriggerEditorMode.enterPlayMode += EnterPlayMode;
-
 		if(fixedClosed)
 		{
 			StartCoroutine(PowerOn(1));
 		}
+
+	}
+
+	void OnEnable()
+	{
+
+		TriggerEditorMode.enterEditorMode += EnterEditorMode;
+		TriggerEditorMode.enterPlayMode += EnterPlayMode;
 
 	}
 
