@@ -6,7 +6,7 @@ public class PressureSwitch : MonoBehaviour {
 	public GameObject mySwitchObject;
 	public bool isDown;
 	public GameObject myCollidingObject;
-	public List<string> switchCollidingObjects = new List<string>();
+	public List<GameObject> switchCollidingObjects = new List<GameObject>();
 
 	void Start () {
 	
@@ -19,11 +19,11 @@ public class PressureSwitch : MonoBehaviour {
 		if (other.gameObject.GetComponent<MyCollisions>()){
 
 			if (switchCollidingObjects.Count > 0){
-				if (!switchCollidingObjects.Contains(other.gameObject.GetComponent<MyCollisions>().myCollidingObject.name)){
-					switchCollidingObjects.Add (other.gameObject.GetComponent<MyCollisions>().myCollidingObject.name);
+				if (!switchCollidingObjects.Contains(other.gameObject.GetComponent<MyCollisions>().myCollidingObject)){
+					switchCollidingObjects.Add (other.gameObject.GetComponent<MyCollisions>().myCollidingObject);
 				}
 			}else{
-				switchCollidingObjects.Add (other.gameObject.GetComponent<MyCollisions>().myCollidingObject.name);
+				switchCollidingObjects.Add (other.gameObject.GetComponent<MyCollisions>().myCollidingObject);
 				mySwitchObject.GetComponent<TriggerActionScript>().TriggerAction(other.gameObject.transform.parent.gameObject);
 			}
 		}
@@ -32,8 +32,8 @@ public class PressureSwitch : MonoBehaviour {
 	void OnTriggerExit2D(Collider2D other){
 		if (other.gameObject.GetComponent<MyCollisions>()){
 			if (switchCollidingObjects.Count > 0){
-				if (switchCollidingObjects.Contains(other.gameObject.GetComponent<MyCollisions>().myCollidingObject.name)){
-					switchCollidingObjects.Remove(other.gameObject.GetComponent<MyCollisions>().myCollidingObject.name);
+				if (switchCollidingObjects.Contains(other.gameObject.GetComponent<MyCollisions>().myCollidingObject)){
+					switchCollidingObjects.Remove(other.gameObject.GetComponent<MyCollisions>().myCollidingObject);
 				}
 			}
 
