@@ -70,7 +70,7 @@ public class ViolumSave : MonoBehaviour {
 		collectViolumSavedList.Clear();
 		collectViolumSavedList = 	web.LoadList<CollectViolumSaveValues>(authToken);
 			
-			for(int i=0;i<collectViolum.Count;i++)
+			for(int i=0;i<collectViolumSavedList.Count;i++)
 			{
 
 				if(!collectViolumSavedList[i].isActive)
