@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Com.LuisPedroFonseca.ProCamera2D.Platformer
 {
-	[RequireComponent(typeof(BoxCollider2D))]
+	[RequireComponent(typeof(BoxCollider))]
 	[RequireComponent(typeof(Rigidbody))]
 	public class PlayerController : MonoBehaviour 
 	{
