@@ -16,5 +16,6 @@ public class OverTeleporter : MonoBehaviour
     void Update()
     {
         transform.position = Camera.main.WorldToScreenPoint(teleporter.position);
+        transform.position = new Vector3(transform.position.x, transform.position.y, oldZ);
     }
 }
