@@ -206,6 +206,7 @@ namespace Program.Tests
 			Host.Click("Save Button");
 			Host.RunSeconds(1f);
 			Host.Click("GameThumbnailMore");
+			Host.Click("GameThumbnailMore"); // again while the page still loads
 			Host.RunSeconds(1f);
 			Assert.Equal(new[] { "Tower", "Castle" }, Tiles("GameThumbnailList").Select(Name));
 			Assert.All(Tiles("GameThumbnailList"), t => Assert.Equal(new Vector2(1024, 768), t.GetComponent<LevelBox>().thumbnail.GetComponent<RectTransform>().sizeDelta));

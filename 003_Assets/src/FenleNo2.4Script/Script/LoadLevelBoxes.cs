@@ -54,6 +54,8 @@ public class LoadLevelBoxes : MonoBehaviour {
 
     public IEnumerator LoadMore()
     {
+        finalBoxCheck = null; // the button stays off until this page is in
+        loadMoreBtn.GetComponent<Button>().interactable = false;
         if (lastPos > customLevelNames.Count)
         {
             lastPos = customLevelNames.Count;
