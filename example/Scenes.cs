@@ -55,7 +55,7 @@ public static class Scenes
 		GameManager manager = Add<GameManager>("GameManager");
 		manager.playerID = playerID;
 		manager.schoolID = "school";
-		manager.schoolUrl = "http://school.example/es2";
+		manager.schoolUrl = "https://school.example/es2";
 		manager.saveFolder = "MainLevels";
 		manager.unlockedLevel = 1;
 		return manager;

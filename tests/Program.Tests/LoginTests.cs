@@ -17,7 +17,7 @@ namespace Program.Tests
 			var gm = Make<GameManager>("GameManager");
 			gm.playerID = "Player1";
 			gm.schoolID = "school1";
-			gm.schoolUrl = "http://school.example/es2";
+			gm.schoolUrl = "https://school.example/es2";
 			Make<MeshRenderer>("Loop");
 			var canvas = Make<Canvas>("Canvas");
 			var user = Make<Button>("UserButton", canvas.transform);

@@ -53,7 +53,7 @@ public class EditDeleteScreenshot : MonoBehaviour {
 		form.AddField ("auth_token", authToken);
 		form.AddField ("id", ID);
 		
-		WWW www = new WWW("http://school.example/api/delete-screenshot", form);
+		WWW www = new WWW("https://school.example/api/delete-screenshot", form);
 		
 		yield return www;
 		print (www.text);

@@ -54,7 +54,7 @@ public class ScreenshotsPanel : MonoBehaviour {
 			
 			string kind = "gameplay";
 			
-			string url = "http://school.example/api/screenshots.json?auth_token="+authToken+"&kind="+kind+"&level="+levelName;
+			string url = "https://school.example/api/screenshots.json?auth_token="+authToken+"&kind="+kind+"&level="+levelName;
 			WWW www = new WWW(url);
 			yield return www;
 			parseJSON shots = JsonUtility.FromJson<parseJSON>(www.text);

@@ -243,7 +243,7 @@ public class LevelObjects : MonoBehaviour {
             form.AddField("kind", kind);
             form.AddField("level", levelName);
             form.AddBinaryData("capture", bytes, "capture.png", "image/png");
-            string shotUrl = "http://levels.example/api/screenshot";
+            string shotUrl = "https://levels.example/api/screenshot";
             WWW wwwUpload = new WWW(shotUrl, form);
             yield return wwwUpload; print(wwwUpload.text);
         if(System.IO.File.Exists(Application.persistentDataPath + "/" + playerID + "/" + saveFolder + "/" + levelName + "/thumbnail.png"))

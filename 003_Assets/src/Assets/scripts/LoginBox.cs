@@ -20,7 +20,7 @@ public class LoginBox : MonoBehaviour
 	string password;
 
 	string schoolDB;
-	private string createStudentURL = "http://school.example/api/login";
+	private string createStudentURL = "https://school.example/api/login";
 	private string validateURL = "http://licence.example/api/validate";
 
 	public class parseJSON

@@ -200,7 +200,7 @@ public class LoadLevelBoxes : MonoBehaviour {
         string myURL = gManager.GetComponent<GameManager>().schoolUrl;
         string authToken = gManager.GetComponent<GameManager>().playerAuthToken;
         string kind = "draft_customlevel";
-        WWW www = new WWW("http://school.example/api/screenshots.json?auth_token=" + authToken + "&kind=" + kind + "&level=" + levelName);
+        WWW www = new WWW("https://school.example/api/screenshots.json?auth_token=" + authToken + "&kind=" + kind + "&level=" + levelName);
         yield return www;
         print("not yielding");
         List<string> shotUrls = string.IsNullOrEmpty(www.error) ? JsonUtility.FromJson<parseJSON>(www.text).screenshot_url : new List<string>();

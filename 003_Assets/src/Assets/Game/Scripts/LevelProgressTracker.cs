@@ -42,7 +42,7 @@ public class LevelProgressTracker : MonoBehaviour
         form.AddField("session_id", loginID);
         form.AddField("session_length", minutesPlayed);
         
-        string shotUrl = "http://school.example/api/progress";
+        string shotUrl = "https://school.example/api/progress";
         WWW www = new WWW(shotUrl, form);
         yield return www;
         print(www.text);

@@ -6,7 +6,7 @@ public class DataInsert : MonoBehaviour {
     public string initial;
     public string password;
 
-    string createStudentURL = "http://www.studentdata.example/saveme/InsertStudent.php";
+    string createStudentURL = "https://www.studentdata.example/saveme/InsertStudent.php";
 
 	// Use this for initialization
 	void Start () {

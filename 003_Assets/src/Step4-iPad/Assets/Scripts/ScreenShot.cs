@@ -81,7 +81,7 @@ public class ScreenShot : MonoBehaviour {
 		forEdit = true;
 		var kind = "gameplay"; 
 
-		 var url = "http://school.example/api/screenshots.json?auth_token="+authToken+"&kind="+kind+"&level="+levelName;
+		 var url = "https://school.example/api/screenshots.json?auth_token="+authToken+"&kind="+kind+"&level="+levelName;
 
 		 using (WWW www = new WWW(url)) {
 
@@ -170,7 +170,7 @@ public class ScreenShot : MonoBehaviour {
 		var playerID = gManager.GetComponent<GameManager>().playerID;
 		var kind = "gameplay"; 
 		
-		var url = "http://school.example/api/screenshots.json?auth_token="+authToken+"&kind="+kind+"&level="+levelName;
+		var url = "https://school.example/api/screenshots.json?auth_token="+authToken+"&kind="+kind+"&level="+levelName;
 		
 		using (WWW www = new WWW(url)) {
 		    yield return www;
@@ -420,7 +420,7 @@ public class ScreenShot : MonoBehaviour {
 			form.AddBinaryData("capture", bytes, "capture.png", "image/png");
 
 
-			string shotUrl = "http://school.example/api/screenshot";
+			string shotUrl = "https://school.example/api/screenshot";
 
 			WWW wwwUpload = new WWW(shotUrl, form);
 
