@@ -57,6 +57,8 @@ public class EditDeleteScreenshot : MonoBehaviour {
 		
 		yield return www;
 		print (www.text);
+		if (!string.IsNullOrEmpty(www.error))
+			yield break; //not deleted: the shot stays listed
 		
 		StartCoroutine(DelayedClose());
 	

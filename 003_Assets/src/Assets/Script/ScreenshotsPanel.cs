@@ -88,6 +88,8 @@ public class ScreenshotsPanel : MonoBehaviour {
 				{
 					if(ES2.Exists(playerID+saveFolder+levelName+"screenshots"+orderPool[i]+"screenshotData_capture.txt?tag=screenshotData"+levelName))
 						screenShotValues = ES2.Load<ScreenshotSaveValues>(playerID+saveFolder+levelName+"screenshots"+orderPool[i]+"screenshotData_capture.txt?tag=screenshotData"+levelName);
+					else
+						screenShotValues = new ScreenshotSaveValues();
 					
 					GameObject screenShotImage = Instantiate(Resources.Load("Prefabs/LevelMenuItems/screenshotThumbnail"), imagesPanel.transform.position, Quaternion.identity) as GameObject;
 					screenShotImage.transform.SetParent( imagesPanel.transform);

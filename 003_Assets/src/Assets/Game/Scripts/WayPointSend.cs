@@ -35,9 +35,10 @@ public class WayPointSend : MonoBehaviour {
 	public IEnumerator UploadData () {
 		if (gManager.GetComponent<GameManager> ().onlineAccount && canUpload) {
 			ES2Web web = WayPointWeb ();
+			canUpload = false;
 			yield return StartCoroutine (web.Upload (wayPointList));
-			if (!web.isError) {
-				canUpload = false;
+			if (web.isError) {
+				canUpload = true;
 			}
 		}
 		yield return null;
