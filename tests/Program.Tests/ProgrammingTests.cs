@@ -237,6 +237,48 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void BlockWithoutAPaletteIconIsDeletedWhenDraggedOut()
+		{
+			// a level whose palette offers no move block
+			Level(() => UnityEngine.Object.DestroyImmediate(GameObject.Find("ChangeXIcon")));
+			ClickWorld(GameObject.Find("Loop"));
+			GameObject move = InPanel("Loop", "ChangeX");
+			Host.Drag(move, At(move), new Vector2(400, 200));
+			Host.RunFrames(2);
+			Assert.False(move);
+			Assert.Empty(Host.Errors);
+		}
+
+		// Every collider under a dragged block counts: an icon before another collider still takes the block to its
+		// character; a collider that is no panel does not keep a block dragged out of its panel.
+		[Fact]
+		public void DropsReadEveryColliderUnderTheBlock()
+		{
+			Level(() =>
+			{
+				GameObject backing = Scenes.Make("Backing");
+				backing.transform.position = new Vector3(400, 200, 6);
+				backing.AddComponent<BoxCollider>().size = new Vector3(500, 300, 1);
+				IconDraggable icon = Scenes.Add<IconDraggable>("BotIcon");
+				icon.myCharacterLink = Character("MiniBot", "MiniBot", -4f).gameObject;
+				GameObject hit = Scenes.Make("Hit", icon.transform, "ObjectIcon");
+				hit.transform.position = new Vector3(400, 200, 2);
+				hit.AddComponent<BoxCollider>().size = new Vector3(40, 40, 1);
+			});
+			ClickWorld(GameObject.Find("Loop"));
+			GameObject control = Drop("Control", "KeyPress", new Vector2(400, 200));
+			Assert.Same(GameObject.Find("MiniBot"), control.GetComponent<CodeBlockDrag>().codedObject);
+			Assert.Same(GameObject.Find("MiniBotCodePanel").transform, control.transform.parent);
+
+			GameObject move = InPanel("Loop", "ChangeX");
+			Host.Drag(move, At(move), new Vector2(520, 200));
+			Host.RunFrames(2);
+			Assert.False(move);
+			Assert.Equal(4, Count("ChangeXIcon"));
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
 		public void RepeatRunsItsBlocksTheChosenNumberOfTimes()
 		{
 			Level();

@@ -42,8 +42,6 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 		
 	void Start()
 	{
-		TriggerEditorMode.enterEditorMode += EnterEditorMode;
-		TriggerEditorMode.enterPlayMode += EnterPlayMode;
 		GameObject gameMgr = GameObject.Find ("GameManager");
 		cursorTexture = gameMgr.GetComponent<GameManager> ().cursorTexture;
 
@@ -51,6 +49,12 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 		{
 			myFindBlock.GetComponentInChildren<FindBlock> ().blockWasChanged = true; 
 		}
+	}
+
+	void OnEnable()
+	{
+		TriggerEditorMode.enterEditorMode += EnterEditorMode;
+		TriggerEditorMode.enterPlayMode += EnterPlayMode;
 	}
 
 	void OnDisable()
@@ -96,10 +100,8 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 			Vector3 fwd = transform.TransformDirection(Vector3.forward) * 100;
 			RaycastHit[] hit = Physics.RaycastAll (transform.position, fwd, 100);
 
-			if (hit.Length == 0)
-			{
-				overPanel = false;
-			}
+			overPanel = false;
+			hitAnIcon = false;
 
 			foreach (RaycastHit h in hit)
 			{
@@ -113,11 +115,6 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 				{
 					myCodedObjectTarget = h.collider.transform.parent.GetComponent<IconDraggable> ().myCharacterLink;
 					hitAnIcon = true;
-				}
-
-				else
-				{
-					hitAnIcon = false;
 				}
 			}
 
@@ -382,7 +379,10 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 					}
 				}
 
-				myFindBlock.GetComponentInChildren<FindBlock> ().blockWasChanged = true;
+				if (myFindBlock) 
+				{
+					myFindBlock.GetComponentInChildren<FindBlock> ().blockWasChanged = true;
+				}
 				sceneMgr.GetComponent<SceneManagement> ().CleanUp ();
 				Destroy (this.gameObject);
 			}
@@ -502,7 +502,7 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 				Vector3 posCheck = Camera.main.ScreenToWorldPoint (transform.position);
 			}
 
-			if (startOverThisPanel != overThisPanel)
+			if (startOverThisPanel != overThisPanel && myFindBlock)
 			{
 				myFindBlock.GetComponentInChildren<FindBlock> ().blockWasChanged = true;
 				print ("new over panel");
