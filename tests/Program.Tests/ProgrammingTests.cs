@@ -25,7 +25,7 @@ namespace Program.Tests
 				Dropdown dropdown = block.GetComponentInChildren<Dropdown>();
 				if (tag == "MainControl")
 					block.AddComponent<CodeBlockCodeHolder>();
-				if (blockType == "keyPress" || blockType == "ifTouching")
+				if (blockType == "keyPress" || blockType == "ifTouching" || blockType == "mainLoop")
 					block.AddComponent<CodeBlockDrag>().setKey = KeyCode.RightArrow;
 				if (blockType == "keyPress")
 					Host.Wire(dropdown.onValueChanged, block.GetComponent<CodeBlockDrag>(), "SetKeyControl", dropdown);
@@ -294,6 +294,20 @@ namespace Program.Tests
 
 			Assert.True(Press(KeyCode.RightArrow, loop, 4f) > 0f);
 			Assert.Equal(3, Host.Log.Count(line => line == "in a stop"));
+			Assert.Empty(Host.Errors);
+		}
+
+		// A controller without a footer (forever) joins the blocks of a repeat, under it and under a repeat inside it.
+		[Fact]
+		public void ForeverBlockJoinsTheBlocksOfARepeat()
+		{
+			Level(() => Tabs.Tab("Events", Prefab("Forever", "MainControl", "mainLoop", "PrintIt")));
+			ClickWorld(GameObject.Find("Loop"));
+			GameObject repeat = Under(InPanel("Loop", "ChangeX"), "Control", "Repeat");
+			GameObject inner = Under(repeat, "Control", "Repeat");
+			GameObject after = Drop("Events", "Forever", At(inner.transform.Find("footer").gameObject, -20));
+			GameObject first = Under(repeat, "Events", "Forever");
+			Assert.Equal(new[] { first, inner, after }, repeat.GetComponent<CodeBlockRepeat>().myActionChildren);
 			Assert.Empty(Host.Errors);
 		}
 

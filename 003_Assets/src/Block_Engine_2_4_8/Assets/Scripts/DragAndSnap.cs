@@ -206,7 +206,7 @@ void Update()
 													    }
 
 													    //crappy: if in a footer... then this is the div.. go around it
-													    if(upper.tag == "MainControl"){
+													    if(upper.tag == "MainControl" && upper.GetComponent<DragAndSnap>().hasFooter==true){
 														    foreach(Transform t in upper.transform){
 															    if(t.gameObject.name=="footer"){
 																    upper = t.gameObject.GetComponent<DragAndSnap>().bottomAttached;
@@ -300,7 +300,7 @@ void Update()
 												    }
 
 												    //crappy
-												    if(upper.tag == "MainControl"){
+												    if(upper.tag == "MainControl" && upper.GetComponent<DragAndSnap>().hasFooter==true){
 													    foreach(Transform t in upper.transform){
 														    if(t.gameObject.name=="footer"){
 															    upper = t.gameObject.GetComponent<DragAndSnap>().bottomAttached;
