@@ -297,6 +297,28 @@ namespace Program.Tests
 			Assert.Empty(Host.Errors);
 		}
 
+		// An empty repeat is stepped over, in a program and inside a repeat, so the repeat after it runs its blocks (a
+		// repeat dropped under a block goes in before the blocks below it).
+		[Fact]
+		public void EmptyRepeatLeavesTheRepeatAfterItRunning()
+		{
+			Level();
+			GameObject loop = GameObject.Find("Loop");
+			ClickWorld(loop);
+			GameObject.Find("RepeatIcon").GetComponent<PrefabClick>().blockCount = 4;
+			GameObject move = InPanel("Loop", "ChangeX");
+			GameObject outer = Under(move, "Control", "Repeat");
+			Under(Under(outer, "Control", "Repeat"), "Motion", "ChangeX");
+			Under(outer, "Control", "Repeat");
+			Under(move, "Control", "Repeat");
+			Assert.Equal(new[] { "MoveX 10", "Repeats 2", "Repeats 2" }, Program(InPanel("Loop", "KeyPress")));
+			Assert.Equal(new[] { "Repeats 2", "Repeats 2" }, Program(outer));
+
+			Press(KeyCode.RightArrow, loop, 4f);
+			Assert.Equal(4, Host.Log.Count(line => line == "in a stop"));
+			Assert.Empty(Host.Errors);
+		}
+
 		// A controller without a footer (forever) joins the blocks of a repeat, under it and under a repeat inside it.
 		[Fact]
 		public void ForeverBlockJoinsTheBlocksOfARepeat()

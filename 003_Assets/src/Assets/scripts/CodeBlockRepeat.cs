@@ -388,6 +388,8 @@ public class CodeBlockRepeat : MonoBehaviour {
 
 				if (checkRepeatBlock.GetComponent<CodeBlockRepeat>().myActionChildren.Count > 0)
 					yield return StartCoroutine(actionCall, paras);
+				else
+					repeatCounter++;
 			}
 			else
 			{

@@ -649,6 +649,10 @@ public class CodeBlockDrag : MonoBehaviour
                 {
                     yield return StartCoroutine(actionCall, paras);
                 }
+                else
+                {
+                    repeatCounter++;
+                }
                 
 
             }
