@@ -333,6 +333,27 @@ namespace Program.Tests
 			Assert.Empty(Host.Errors);
 		}
 
+		// On a screen of another size than the canvas's, a repeat's footer and side bar follow its blocks in canvas units.
+		[Fact]
+		public void RepeatWrapsItsBlocksOnAScreenOfAnotherSize()
+		{
+			Level();
+			ClickWorld(GameObject.Find("Loop"));
+			GameObject repeat = Under(InPanel("Loop", "ChangeX"), "Control", "Repeat");
+			GameObject first = Under(repeat, "Motion", "ChangeX");
+			GameObject second = Under(first, "Motion", "ChangeX");
+			GameObject.Find("CodeArea").GetComponent<CanvasScaler>().referenceResolution = new Vector2(2 * Screen.width, 2 * Screen.height);
+			Transform footer = repeat.transform.Find("footer");
+			RectTransform side = repeat.transform.Find("SideBar").GetComponent<RectTransform>();
+			foreach (GameObject block in new[] { second, first })
+			{
+				Host.Drag(block, At(block), new Vector2(400, 200));
+				Assert.Equal(2 * (repeat.transform.position.y - footer.position.y), side.sizeDelta.y, 3);
+			}
+			Assert.Equal(repeat.transform.position.y - 20, footer.position.y, 3);
+			Assert.Empty(Host.Errors);
+		}
+
 		[Fact]
 		public void JumpLandsBackOnTheGround()
 		{

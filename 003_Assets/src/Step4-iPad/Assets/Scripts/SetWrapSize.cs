@@ -136,7 +136,7 @@ public class SetWrapSize : MonoBehaviour {
 		
 		RectTransform rectSideBar;
 		rectSideBar = sideBar.GetComponent<RectTransform>();
-		rectSideBar.sizeDelta = new Vector2(rectSideBar.sizeDelta.x, distFromParent*2);
+		rectSideBar.sizeDelta = new Vector2(rectSideBar.sizeDelta.x, distFromParent*2*ScreenScale.y);
 
 
 		}else{ //if bottomAttached
@@ -156,7 +156,7 @@ public class SetWrapSize : MonoBehaviour {
 
 			Vector3 myPos = transform.position;
 			wrapFooter.transform.position = new Vector3(wrapFooter.transform.position.x,
-			                                         myPos.y - wrapHeight,
+			                                         myPos.y - wrapHeight / ScreenScale.y,
 			                                            wrapFooter.transform.position.z);
 			
 			
@@ -179,7 +179,7 @@ public class SetWrapSize : MonoBehaviour {
 			
 			RectTransform rectSideBar;
 			rectSideBar = sideBar.GetComponent<RectTransform>();
-			rectSideBar.sizeDelta = new Vector2(rectSideBar.sizeDelta.x, distFromParent*2);
+			rectSideBar.sizeDelta = new Vector2(rectSideBar.sizeDelta.x, distFromParent*2*ScreenScale.y);
 			
 		}
 
