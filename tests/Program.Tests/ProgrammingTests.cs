@@ -545,6 +545,27 @@ namespace Program.Tests
 			Assert.Empty(Host.Errors);
 		}
 
+		// Saving packs the object icons into the first slots, over any number of empty slots.
+		[Fact]
+		public void SavingMovesObjectIconsToTheFirstSlots()
+		{
+			Level(() =>
+			{
+				ProgrammableObject character = Character("Switch", "Player", 4f);
+				character.iconPrefab = Host.Asset(() => Icon("SwitchIcon", null));
+				Transform objects = GameObject.Find("ObjectsPanel").transform;
+				for (int i = 0; i < 3; i++)
+					objects.GetComponent<ObjectPanelScript>().slotList.Add(Slot("Slot (" + i + ")", objects, 0, 200 - 50 * i).gameObject);
+				Icon("SwitchIcon", GameObject.Find("Slot (2)").transform).GetComponent<IconDraggable>().myCharacterLink = character.gameObject;
+			});
+			Host.Click("Save Button");
+			Host.RunSeconds(2f);
+			ObjectHolder first = GameObject.Find("Slot (0)").GetComponent<ObjectHolder>();
+			Assert.Equal(1, first.transform.childCount);
+			Assert.Equal("Switch", first.myCharacterLinkedToObject);
+			Assert.Empty(Host.Errors);
+		}
+
 		[Fact]
 		public void DropsAndValuesReachARunningIfTutorial()
 		{

@@ -26,6 +26,7 @@ public class ObjectPanelScript : MonoBehaviour
 			if(slotList[i].transform.childCount == 0)
 				{
 					int j = i + 1;
+					while(j < slotList.Count - 1 && slotList[j].transform.childCount == 0) j++;
 					if(j<slotList.Count)
 					{	
 						if(slotList[j].transform.childCount > 0)
