@@ -566,6 +566,29 @@ namespace Program.Tests
 			Assert.Empty(Host.Errors);
 		}
 
+		// A long press on a slot's icon let go without a drag leaves one icon, in the slot.
+		[Fact]
+		public void LongPressOnAnIconWithoutADragLeavesOneIcon()
+		{
+			Level(() =>
+			{
+				ObjectHolder slot = Slot("Slot", GameObject.Find("ObjectsPanel").transform, 0, 200);
+				IconDraggable icon = Icon("SwitchIcon", slot.transform).GetComponent<IconDraggable>();
+				icon.isFixedIcon = true;
+				icon.iconPrefab = Host.Asset(() => Icon("SwitchIcon", null));
+				icon.myCharacterLink = Character("Switch", "Player", 4f).gameObject;
+				icon.setIconParent = slot.transform;
+			});
+			Host.Click("ObjectsTab");
+			GameObject pressed = GameObject.Find("SwitchIcon");
+			Host.PointerDown(pressed);
+			Host.RunSeconds(1.2f);
+			Host.PointerUp(pressed);
+			Host.RunSeconds(1f);
+			Assert.Same(GameObject.Find("Slot").transform, Host.FindAll<IconDraggable>().Single().transform.parent);
+			Assert.Empty(Host.Errors);
+		}
+
 		[Fact]
 		public void DropsAndValuesReachARunningIfTutorial()
 		{

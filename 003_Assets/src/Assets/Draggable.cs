@@ -75,6 +75,9 @@ public class IconDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 			myCurrentObject.GetComponent<IconDraggable>().InstDropMe();
 			myCurrentObject.transform.localScale =  new Vector3 (1,1,1);
 			myCurrentObject = null;
+			if(!dragged){
+				InstDropMe();
+			}
 		}
 		
 		isPointerDown = false;
