@@ -259,6 +259,21 @@ namespace Program.Tests
 			Assert.Empty(Host.Errors);
 		}
 
+		// In the editor the game's control tab stays off, also when its delayed set-up runs after the build tab's.
+		[Fact]
+		public void ControlTabStaysOffWhenItSetsUpAfterTheBuildTab()
+		{
+			SceneManagement scene = OpenEditor();
+			GameObject.Find("PanelOff").transform.position = new Vector3(-1000, 0, 0);
+			CodePanelCode control = GameObject.Find("ControlPanel").GetComponent<CodePanelCode>();
+			control.enabled = false;
+			control.enabled = true;
+			Host.RunSeconds(4f);
+			Assert.Equal(new Vector3(-1000, 0, 0), control.transform.position);
+			Assert.Equal("BuildPanel", scene.activePanel.name);
+			Assert.Empty(Host.Errors);
+		}
+
 		[Fact]
 		public void MiniBotsAndSwitchesComeWithTheirPartsAndTakeThemAlong()
 		{

@@ -41,7 +41,7 @@ public class CodePanelCode : MonoBehaviour {
 
 		transform.position = panelMainPosition.position;
 
-		if (!this.gameObject.name.Equals("ControlPanel") && !this.gameObject.name.Equals("BuildPanel"))
+		if (!this.gameObject.name.Equals("BuildPanel") && (!this.gameObject.name.Equals("ControlPanel") || sceneManager.GetComponent<SceneManagement>().isUserMadeLevel))
 		{
 			this.gameObject.transform.SetParent(sceneManager.transform);
 			this.transform.position = offPosition.position;
