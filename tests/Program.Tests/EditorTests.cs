@@ -275,6 +275,21 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void EditorModeComesBackWithoutATestMenu()
+		{
+			SceneManagement scene = OpenEditor();
+			foreach (string icon in new[] { "LoopIcon", "ViolumIcon", "TeleporterIcon" })
+				Place(icon, 500 + 100 * icon.Length, 500);
+			GameObject.Find("EditorBtn").GetComponent<TriggerEditorMode>().testMenu = null;
+			Host.Click("EditorBtn");
+			Assert.False(scene.editorModeActive);
+			Host.Click("EditorBtn");
+			Assert.True(scene.editorModeActive);
+			Assert.True(GameObject.Find("TabletBtn"));
+			Assert.Empty(Host.Errors);
+		}
+
+		[Fact]
 		public void MiniBotsAndSwitchesComeWithTheirPartsAndTakeThemAlong()
 		{
 			SceneManagement scene = OpenEditor();

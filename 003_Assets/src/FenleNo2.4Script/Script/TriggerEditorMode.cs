@@ -66,8 +66,8 @@ public class TriggerEditorMode : MonoBehaviour
         if (testMenu)
         {
             testMenu.GetComponent<GameMenuPanel>().SetUpPanel();
+            testMenu.SetActive(false);
         }
-        testMenu.SetActive(false);
         GameObject vPanel = GameObject.Find("ViolumPanel");
         dragBtn.SetActive(false);
         dragBtn.GetComponent<DragBtn>().dragModeActive = false;
