@@ -259,6 +259,25 @@ namespace Program.Tests
 			Assert.Empty(Host.Errors);
 		}
 
+		// The menu closes by itself only after the pointer has left it open: a pointer leaving it closed, or a tutorial
+		// closing it, leaves it closed.
+		[Fact]
+		public void MenuStaysClosedWhenThePointerLeavesItClosed()
+		{
+			OpenEditor();
+			GameMenuPanel menu = GameObject.Find("MenuPanel").GetComponent<GameMenuPanel>();
+			Vector3 off = GameObject.Find("MenuPanelOff").transform.position;
+			menu.PointerLeaves();
+			Host.RunSeconds(6f);
+			Assert.Equal(off, menu.transform.position);
+			Host.Click("Burger");
+			Host.RunSeconds(1f);
+			menu.DisplayMenuTutorial(false);
+			Host.RunSeconds(6f);
+			Assert.Equal(off, menu.transform.position);
+			Assert.Empty(Host.Errors);
+		}
+
 		// In the editor the game's control tab stays off, also when its delayed set-up runs after the build tab's.
 		[Fact]
 		public void ControlTabStaysOffWhenItSetsUpAfterTheBuildTab()

@@ -36,7 +36,7 @@ public class GameMenuPanel : MonoBehaviour
 
 	public void PointerLeaves(){
 		openTime = Time.time;
-		isTiming = true;
+		isTiming = isShowing;
 
 	}
 
@@ -84,6 +84,7 @@ public class GameMenuPanel : MonoBehaviour
 	public void DisplayMenuTutorial(bool shouldShow)
 	{
 		if(isShowing && shouldShow == false){
+			isTiming = false;
 			startPos = transform.position;
 			endPos = offPos;
 			isShowing = !isShowing;
