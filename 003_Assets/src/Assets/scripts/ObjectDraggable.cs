@@ -41,7 +41,7 @@ public class ObjectDraggable : MonoBehaviour, IDragHandler, IBeginDragHandler, I
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-		if (!Input.GetMouseButtonDown(1) && iCanDragObject) {
+		if (!Input.GetMouseButton(1) && iCanDragObject) {
 	        var pointerWorldPos = Camera.main.ScreenToWorldPoint(new Vector3(eventData.position.x, eventData.position.y, transform.position.z));
 	        pointerWorldPos.z = transform.position.z;      
 	
@@ -51,7 +51,7 @@ public class ObjectDraggable : MonoBehaviour, IDragHandler, IBeginDragHandler, I
    
     public void OnDrag(PointerEventData eventData)
     {
-		if (!Input.GetMouseButtonDown(1) && iCanDragObject) {
+		if (!Input.GetMouseButton(1) && iCanDragObject) {
 	        var pointerWorldPos = Camera.main.ScreenToWorldPoint(new Vector3(eventData.position.x, eventData.position.y, transform.position.z));
 	        pointerWorldPos.z = transform.position.z;
 	        transform.position = pointerWorldPos - offset;

@@ -21,10 +21,13 @@ public class FindBlock : MonoBehaviour {
 	void Start () {
         sceneMgr = GameObject.Find("SceneManagment");
         myBlock = transform.parent.name.Replace("Icon",string.Empty);
-       
+	}
+
+    void OnEnable()
+    {
         TriggerEditorMode.enterEditorMode += EnterEditorMode;
         TriggerEditorMode.enterPlayMode += EnterPlayMode;
-	}
+    }
 
     void OnDisable()
     {
