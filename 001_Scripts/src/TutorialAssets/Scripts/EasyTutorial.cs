@@ -80,48 +80,47 @@ public class TutorialStep
 
 	public virtual void AlignMessage()
 	{
-		Alignment align = aligned;
-		if (align == Alignment.MiddleCenter)
+		if (aligned == Alignment.MiddleCenter)
 		{
 			messageAlignment = new Vector2(0.5f, 0.5f);
 			messagePosition = new Vector2(Screen.width / 2, Screen.height / 2);
 		}
-		else if (align == Alignment.MiddleLeft)
+		else if (aligned == Alignment.MiddleLeft)
 		{
 			messageAlignment = new Vector2(0, 0.5f);
 			messagePosition = new Vector2(0, Screen.height / 2);
 		}
-		else if (align == Alignment.MiddleRight)
+		else if (aligned == Alignment.MiddleRight)
 		{
 			messageAlignment = new Vector2(1, 0.5f);
 			messagePosition = new Vector2(Screen.width, Screen.height / 2);
 		}
-		else if (align == Alignment.TopCenter)
+		else if (aligned == Alignment.TopCenter)
 		{
 			messageAlignment = new Vector2(0.5f, 1);
 			messagePosition = new Vector2(Screen.width / 2, Screen.height);
 		}
-		else if (align == Alignment.TopLeft)
+		else if (aligned == Alignment.TopLeft)
 		{
 			messageAlignment = new Vector2(0, 1);
 			messagePosition = new Vector2(0, Screen.height);
 		}
-		else if (align == Alignment.TopRight)
+		else if (aligned == Alignment.TopRight)
 		{
 			messageAlignment = new Vector2(1, 1);
 			messagePosition = new Vector2(Screen.width, Screen.height);
 		}
-		else if (align == Alignment.BottomCenter)
+		else if (aligned == Alignment.BottomCenter)
 		{
 			messageAlignment = new Vector2(0.5f, 0);
 			messagePosition = new Vector2(Screen.width / 2, 0);
 		}
-		else if (align == Alignment.BottomLeft)
+		else if (aligned == Alignment.BottomLeft)
 		{
 			messageAlignment = new Vector2(0, 0);
 			messagePosition = new Vector2(0, 0);
 		}
-		else if (align == Alignment.BottomRight)
+		else if (aligned == Alignment.BottomRight)
 		{
 			messageAlignment = new Vector2(1, 0);
 			messagePosition = new Vector2(Screen.width, 0);
@@ -141,12 +140,11 @@ public class TutorialStep
 
 	public virtual bool MetConditions()
 	{
-		bool res;
 		if (skip)
 		{
 			return true;
 		}
-		res = true;
+		bool res = true;
 		if (waitForClick)
 		{
 			if (!Input.GetMouseButtonDown(0))
@@ -177,7 +175,7 @@ public class TutorialStep
 		{
 			res = false;
 		}
-		if (!(delayTime <= Time.time) && !pauseGame && (!skippableDelay || (skippableDelay && !res || skippableDelay && !Input.anyKeyDown)))
+		if (delayTime > Time.time && !pauseGame && (!skippableDelay || !res || !Input.anyKeyDown))
 		{
 			res = false;
 		}
@@ -186,31 +184,31 @@ public class TutorialStep
 
 	public virtual Vector2 GetPointerPosition()
 	{
-		Vector2 pointerPosition = default(Vector2);
+		Vector2 position = default(Vector2);
 		if (usePointer || aligned == Alignment.__FollowPointer_)
 		{
-			if ((bool)pointObject)
+			if (pointObject)
 			{
-				if ((bool)pointObject.GetComponent(typeof(RectTransform)))
+				if (pointObject.GetComponent<RectTransform>())
 				{
-					pointerPosition = RectTransformUtility.WorldToScreenPoint(null, pointObject.transform.position);
+					position = RectTransformUtility.WorldToScreenPoint(null, pointObject.transform.position);
 				}
 				else
 				{
 					Vector3 pos = Camera.main.WorldToViewportPoint(pointObject.transform.position);
-					if (!(pos.x < 0) && !(pos.y < 0) && !(pos.z < 0))
+					if (pos.x >= 0 && pos.y >= 0 && pos.z >= 0)
 					{
-						pointerPosition = (Vector2)Camera.main.WorldToScreenPoint(pointObject.transform.position);
+						position = Camera.main.WorldToScreenPoint(pointObject.transform.position);
 					}
 				}
 			}
 		}
 		else
 		{
-			pointerPosition.x = Screen.width * this.pointerPosition.x;
-			pointerPosition.y = Screen.height - (Screen.height * this.pointerPosition.y);
+			position.x = Screen.width * pointerPosition.x;
+			position.y = Screen.height - (Screen.height * pointerPosition.y);
 		}
-		return pointerPosition;
+		return position;
 	}
 
 	public virtual void Invoke()
@@ -231,9 +229,7 @@ public class TutorialStep
 
 	public static Vector2 GetAlignment(Alignment alignment)
 	{
-		Alignment align = alignment;
-		Vector2 res = default(Vector2);
-		return align != Alignment.MiddleCenter ? align != Alignment.MiddleLeft ? align != Alignment.MiddleRight ? align != Alignment.TopCenter ? align != Alignment.TopLeft ? align != Alignment.TopRight ? align != Alignment.BottomCenter ? align != Alignment.BottomLeft ? align != Alignment.BottomRight ? res : new Vector2(1, 0) : new Vector2(0, 0) : new Vector2(0.5f, 0) : new Vector2(1, 1) : new Vector2(0, 1) : new Vector2(0.5f, 1) : new Vector2(1, 0.5f) : new Vector2(0, 0.5f) : new Vector2(0.5f, 0.5f);
+		return alignment != Alignment.MiddleCenter ? alignment != Alignment.MiddleLeft ? alignment != Alignment.MiddleRight ? alignment != Alignment.TopCenter ? alignment != Alignment.TopLeft ? alignment != Alignment.TopRight ? alignment != Alignment.BottomCenter ? alignment != Alignment.BottomLeft ? alignment != Alignment.BottomRight ? default(Vector2) : new Vector2(1, 0) : new Vector2(0, 0) : new Vector2(0.5f, 0) : new Vector2(1, 1) : new Vector2(0, 1) : new Vector2(0.5f, 1) : new Vector2(1, 0.5f) : new Vector2(0, 0.5f) : new Vector2(0.5f, 0.5f);
 	}
 
 }
@@ -280,7 +276,7 @@ public class EasyTutorial : MonoBehaviour
 			enabled = true;
 		}
 		yield return new WaitForEndOfFrame();
-		if ((bool)textPanel)
+		if (textPanel)
 		{
 			textPanel.gameObject.SetActive(false);
 		}
@@ -290,7 +286,7 @@ public class EasyTutorial : MonoBehaviour
 			enabled = false;
 			yield break;
 		}
-		if ((bool)pointer)
+		if (pointer)
 		{
 			pointer.gameObject.SetActive(false);
 		}
@@ -300,7 +296,7 @@ public class EasyTutorial : MonoBehaviour
 			enabled = false;
 			yield break;
 		}
-		if ((bool)cover)
+		if (cover)
 		{
 			cover.gameObject.SetActive(false);
 		}
@@ -308,13 +304,13 @@ public class EasyTutorial : MonoBehaviour
 		{
 			Debug.LogWarning("There is no Cover UI.Image object assigned for tutorial! Covers will not be dispalyed!");
 		}
-		if (!(bool)text)
+		if (!text)
 		{
 			Debug.LogWarning("There is no text UI.Text object assigned for tutorial! Text in messages will not be dispalyed!");
 		}
 		if (hidePanel)
 		{
-			((Image)textPanel.GetComponent(typeof(Image))).enabled = false;
+			textPanel.GetComponent<Image>().enabled = false;
 		}
 		if (steps.Length <= 0)
 		{
@@ -326,11 +322,11 @@ public class EasyTutorial : MonoBehaviour
 		{
 			gameObject.AddComponent<AudioSource>();
 		}
-		if ((bool)appearAnimation)
+		if (appearAnimation)
 		{
 			if (!textPanel.gameObject.GetComponent<Animation>())
 			{
-				(textPanel.gameObject.AddComponent<Animation>() as Animation).clip = appearAnimation;
+				textPanel.gameObject.AddComponent<Animation>().clip = appearAnimation;
 			}
 			else if (!textPanel.gameObject.GetComponent<Animation>().clip)
 			{
@@ -364,14 +360,14 @@ public class EasyTutorial : MonoBehaviour
 					}
 				}
 			}
-			if ((bool)pointer && pointer.gameObject.activeSelf && pointer.transform.position != (Vector3)newPosition)
+			if (pointer && pointer.gameObject.activeSelf && pointer.transform.position != (Vector3)newPosition)
 			{
 				pointerAnimationOffset += Time.deltaTime;
 				pointer.transform.position = Vector2.Lerp(oldPosition, newPosition, pointerAnimationOffset / transitionTime);
 			}
-			if ((bool)textPanel && textPanel.gameObject.activeSelf && (bool)textPanel.gameObject.GetComponent<Animation>() && (bool)textPanel.gameObject.GetComponent<Animation>().clip && !textPanel.gameObject.GetComponent<Animation>().isPlaying)
+			if (textPanel && textPanel.gameObject.activeSelf && textPanel.gameObject.GetComponent<Animation>() && textPanel.gameObject.GetComponent<Animation>().clip && !textPanel.gameObject.GetComponent<Animation>().isPlaying)
 			{
-				if (!(textPanel.gameObject.GetComponent<Animation>()[textPanel.gameObject.GetComponent<Animation>().clip.name].speed >= 0))
+				if (textPanel.gameObject.GetComponent<Animation>()[textPanel.gameObject.GetComponent<Animation>().clip.name].speed < 0)
 				{
 					textPanel.gameObject.SetActive(false);
 					textPanel.gameObject.GetComponent<Animation>()[textPanel.gameObject.GetComponent<Animation>().clip.name].speed = appearSpeed;
@@ -390,19 +386,19 @@ public class EasyTutorial : MonoBehaviour
 
 	public virtual void ShowMessage()
 	{
-		if ((bool)textPanel && !textPanel.gameObject.activeSelf)
+		if (textPanel && !textPanel.gameObject.activeSelf)
 		{
-			if ((bool)text)
+			if (text)
 			{
 				text.text = steps[currentStep].message;
 			}
-			if ((bool)GetComponent<AudioSource>())
+			if (GetComponent<AudioSource>())
 			{
 				GetComponent<AudioSource>().Stop();
 			}
-			if ((bool)cover)
+			if (cover)
 			{
-				if ((bool)steps[currentStep].cover)
+				if (steps[currentStep].cover)
 				{
 					cover.gameObject.SetActive(true);
 					cover.sprite = steps[currentStep].cover;
@@ -418,17 +414,15 @@ public class EasyTutorial : MonoBehaviour
 				textPanel.transform.position = steps[currentStep].messagePosition;
 				if (steps[currentStep].aligned == Alignment.__Custom_)
 				{
-					float Xworld = Screen.width * steps[currentStep].messagePosition.x;
 					Vector3 position = textPanel.transform.position;
-					position.x = Xworld;
+					position.x = Screen.width * steps[currentStep].messagePosition.x;
 					textPanel.transform.position = position;
-					float Yworld = Screen.height - (Screen.height * steps[currentStep].messagePosition.y);
 					position = textPanel.transform.position;
-					position.y = Yworld;
+					position.y = Screen.height - (Screen.height * steps[currentStep].messagePosition.y);
 					textPanel.transform.position = position;
 				}
 				textPanel.gameObject.SetActive(true);
-				if ((bool)GetComponent<AudioSource>() && (bool)steps[currentStep].sound)
+				if (GetComponent<AudioSource>() && steps[currentStep].sound)
 				{
 					GetComponent<AudioSource>().PlayOneShot(steps[currentStep].sound);
 				}
@@ -437,7 +431,7 @@ public class EasyTutorial : MonoBehaviour
 			{
 				AlignMessageOnPointer(newPosition, new Vector2((-pointer.rectTransform.sizeDelta.x) / 2, pointer.rectTransform.sizeDelta.y / 2));
 				textPanel.gameObject.SetActive(true);
-				if ((bool)GetComponent<AudioSource>() && (bool)steps[currentStep].sound)
+				if (GetComponent<AudioSource>() && steps[currentStep].sound)
 				{
 					GetComponent<AudioSource>().PlayOneShot(steps[currentStep].sound);
 				}
@@ -462,14 +456,14 @@ public class EasyTutorial : MonoBehaviour
 			if (steps[currentStep].aligned == Alignment.__FollowPointer_ || steps[currentStep].usePointer)
 			{
 				pointer.gameObject.SetActive(true);
-				oldPosition = (Vector2)pointer.transform.position;
-				if (!(transitionTime <= 0) && !steps[currentStep].pauseGame)
+				oldPosition = pointer.transform.position;
+				if (transitionTime > 0 && !steps[currentStep].pauseGame)
 				{
 					pointerAnimationOffset = 0;
 				}
 				else
 				{
-					pointer.transform.position = (Vector3)newPosition;
+					pointer.transform.position = newPosition;
 				}
 			}
 			else if (!steps[currentStep].usePointer)
@@ -482,9 +476,9 @@ public class EasyTutorial : MonoBehaviour
 		{
 			theEnd = true;
 		}
-		if ((bool)textPanel && textPanel.gameObject.activeSelf)
+		if (textPanel && textPanel.gameObject.activeSelf)
 		{
-			if ((bool)textPanel.gameObject.GetComponent<Animation>() && (bool)textPanel.gameObject.GetComponent<Animation>().clip)
+			if (textPanel.gameObject.GetComponent<Animation>() && textPanel.gameObject.GetComponent<Animation>().clip)
 			{
 				textPanel.gameObject.GetComponent<Animation>()[textPanel.gameObject.GetComponent<Animation>().clip.name].speed = -textPanel.gameObject.GetComponent<Animation>()[textPanel.gameObject.GetComponent<Animation>().clip.name].speed * disappearSpeed;
 				textPanel.gameObject.GetComponent<Animation>()[textPanel.gameObject.GetComponent<Animation>().clip.name].time = textPanel.gameObject.GetComponent<Animation>()[textPanel.gameObject.GetComponent<Animation>().clip.name].length;
@@ -551,37 +545,32 @@ public class EasyTutorial : MonoBehaviour
 
 	public virtual void AlignMessageOnPointer(Vector2 pointer, Vector2 offset)
 	{
-		((Transform)textPanel.rectTransform).position = pointer - offset;
-		if (!(pointer.x + textPanel.rectTransform.rect.width <= Screen.width))
+		textPanel.rectTransform.position = pointer - offset;
+		if (pointer.x + textPanel.rectTransform.rect.width > Screen.width)
 		{
-			int pX = 1;
 			Vector2 pivot = textPanel.rectTransform.pivot;
-			pivot.x = pX;
+			pivot.x = 1;
 			textPanel.rectTransform.pivot = pivot;
 		}
 		else
 		{
-			int pX = 0;
 			Vector2 pivot = textPanel.rectTransform.pivot;
-			pivot.x = pX;
+			pivot.x = 0;
 			textPanel.rectTransform.pivot = pivot;
 		}
-		if (!(pointer.y - textPanel.rectTransform.rect.height >= 0))
+		if (pointer.y - textPanel.rectTransform.rect.height < 0)
 		{
-			int pY = 0;
 			Vector2 pivot = textPanel.rectTransform.pivot;
-			pivot.y = pY;
+			pivot.y = 0;
 			textPanel.rectTransform.pivot = pivot;
-			float newY = ((Transform)textPanel.rectTransform).position.y + offset.y;
-			Vector3 position = ((Transform)textPanel.rectTransform).position;
-			position.y = newY;
-			((Transform)textPanel.rectTransform).position = position;
+			Vector3 position = textPanel.rectTransform.position;
+			position.y += offset.y;
+			textPanel.rectTransform.position = position;
 		}
 		else
 		{
-			int pY = 1;
 			Vector2 pivot = textPanel.rectTransform.pivot;
-			pivot.y = pY;
+			pivot.y = 1;
 			textPanel.rectTransform.pivot = pivot;
 		}
 	}
