@@ -575,8 +575,4 @@ public class EasyTutorial : MonoBehaviour
 		}
 	}
 
-	public virtual void Main()
-	{
-	}
-
 }

@@ -5,12 +5,4 @@ using Boo.Lang;
 [System.Serializable]
 public class GameviewSelector : MonoBehaviour
 {
-	public GameviewSelector()
-	{
-	}
-
-	public virtual void Main()
-	{
-	}
-
 }
