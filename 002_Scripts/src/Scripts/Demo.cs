@@ -30,12 +30,7 @@ public class Demo : MonoBehaviour
 
 	private int newCargoAmount;
 
-	private List<ConstantForce> cargo;
-
-	public Demo()
-	{
-		this.cargo = new List<ConstantForce>();
-	}
+	private List<ConstantForce> cargo = new List<ConstantForce>();
 
 	public virtual void Start()
 	{
@@ -43,7 +38,7 @@ public class Demo : MonoBehaviour
 		{
 			for (int i = 0; i < cargoHolder.transform.childCount; i++)
 			{
-				this.cargo.Add((ConstantForce)cargoHolder.transform.GetChild(i).GetComponent(typeof(ConstantForce)));
+				cargo.Add(cargoHolder.transform.GetChild(i).GetComponent<ConstantForce>());
 			}
 		}
 		mouseLook.enabled = false;
@@ -58,7 +53,7 @@ public class Demo : MonoBehaviour
 		}
 		if (tutorial.GetCurrentStepId() > 5 && Input.GetMouseButtonDown(0))
 		{
-			RaycastHit raycastHit = default(RaycastHit);
+			RaycastHit raycastHit;
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if (Physics.Raycast(ray, out raycastHit))
 			{
@@ -96,30 +91,26 @@ public class Demo : MonoBehaviour
 		{
 			door.GetComponent<Animation>().enabled = enable;
 		}
-		else if (!(door.GetComponent<Animation>()[door.GetComponent<Animation>().clip.name].speed <= 0))
+		else if (door.GetComponent<Animation>()[door.GetComponent<Animation>().clip.name].speed > 0)
 		{
 			door.GetComponent<Animation>()[door.GetComponent<Animation>().clip.name].speed = -1;
-			door.GetComponent<Animation>()[door.GetComponent<Animation>().clip.name].time = door.GetComponent<Animation>().GetComponent<Animation>()[door.GetComponent<Animation>().clip.name].length;
+			door.GetComponent<Animation>()[door.GetComponent<Animation>().clip.name].time = door.GetComponent<Animation>()[door.GetComponent<Animation>().clip.name].length;
 			door.GetComponent<Animation>().Play(door.GetComponent<Animation>().clip.name);
 		}
-
+		door.GetComponent<AudioSource>().enabled = enable;
+		alarm.SetActive(enable);
+		for (int i = 0; i < cargo.Count; i++)
 		{
-			door.GetComponent<AudioSource>().enabled = enable;
-			alarm.SetActive(enable);
-			for (int num = 0; num < this.cargo.Count; num++)
-			{
-				this.cargo[num].enabled = enable;
-				this.cargo[num].GetComponent<Rigidbody>().useGravity = !enable;
-			}
+			cargo[i].enabled = enable;
+			cargo[i].GetComponent<Rigidbody>().useGravity = !enable;
 		}
 	}
 
 	public virtual void GenerateCargo()
 	{
-		GameObject gameObject = null;
-		gameObject = Instantiate(cargoPrefab, hatch.transform.position, cargoPrefab.transform.rotation);
-		gameObject.transform.SetParent(this.cargoHolder.transform);
-		this.cargo.Add((ConstantForce)gameObject.GetComponent(typeof(ConstantForce)));
+		GameObject newCargo = Instantiate(cargoPrefab, hatch.transform.position, cargoPrefab.transform.rotation);
+		newCargo.transform.SetParent(cargoHolder.transform);
+		cargo.Add(newCargo.GetComponent<ConstantForce>());
 		newCargoAmount++;
 		if (text)
 			text.text = "Added cargo amount:  " + newCargoAmount.ToString();
@@ -132,10 +123,5 @@ public class Demo : MonoBehaviour
 	public virtual void Restart()
 	{
 		Application.LoadLevel(Application.loadedLevel);
-	}
-
-	public virtual void Main()
-	{
-
 	}
 }
