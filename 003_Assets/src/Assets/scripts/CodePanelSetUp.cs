@@ -56,8 +56,7 @@ public class CodePanelSetUp : MonoBehaviour {
 			yield return StartCoroutine(myInstMe.GetComponent<CodeBlockLoad>().LoadAllData());
 
 
-		string myObject;
-		myObject = gameObject.name.Replace("CodePanel", string.Empty);
+		string myObject = gameObject.name.Replace("CodePanel", string.Empty);
 		GameObject myLinkedObject = GameObject.Find(myObject);
 		if (myLinkedObject)
 		{
