@@ -172,7 +172,6 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 					}
 				}
 
-				foundBottomChildNew = null;
 				foundBottomChildNew = foundBottomChild;
 				if (foundBottomChildNew == null) {
 					foundBottomChildNew = this.gameObject;
