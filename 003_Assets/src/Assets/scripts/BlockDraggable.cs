@@ -291,42 +291,40 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 		
 	public void OnDrag(PointerEventData eventData)
 	{
-		float maxRight = 0; 
-		float minLeft = 100;
+		float panelWidth = 0; 
+		float panelHeight = 100;
 		Vector3 overBounds = new Vector3 (0, 50, 0);
 
 		if (fixedBlock)
 		{
 			if(overThisPanel)
 			{
-				maxRight = overThisPanel.GetComponent<BoxCollider> ().bounds.size.x;
-				minLeft = overThisPanel.GetComponent<BoxCollider> ().bounds.size.y;
+				panelWidth = overThisPanel.GetComponent<BoxCollider> ().bounds.size.x;
+				panelHeight = overThisPanel.GetComponent<BoxCollider> ().bounds.size.y;
 				overBounds = gameObject.GetComponent<BoxCollider2D> ().bounds.size;
 				Vector3 overLeftBounds = foundBottomChildNew.GetComponent<BoxCollider2D> ().bounds.size;
 				Vector2 boundsCenter = gameObject.GetComponent<BoxCollider2D> ().bounds.center;
 
-				float rightSide = maxRight - overThisPanel.GetComponent<BoxCollider> ().bounds.size.x + (overBounds.x / 2);
-				float leftSide = maxRight - (overBounds.x / 2);
+				float leftSide = panelWidth - overThisPanel.GetComponent<BoxCollider> ().bounds.size.x + (overBounds.x / 2);
+				float rightSide = panelWidth - (overBounds.x / 2);
 				float topSide = overThisPanel.transform.position.y - (overBounds.y / 2);
 				if(fixedBlocksCount == 1)
 				{
 					fixedBlocksCount = .5f;
 				}
-				float bottomSide = overThisPanel.transform.position.y - minLeft + (overBounds.y * fixedBlocksCount);
+				float bottomSide = overThisPanel.transform.position.y - panelHeight + (overBounds.y * fixedBlocksCount);
 				print ("bottom bound s " + bottomSide);
-				float lSide = leftSide;
-				float rSide = rightSide;
 
 				float diffX = boundsCenter.x - transform.position.x;
-				if ((transform.position.x + diffX) >= leftSide) 
+				if ((transform.position.x + diffX) >= rightSide) 
 				{
 					rightHit = true;
-					print ("too far right " + lSide);
+					print ("too far right " + rightSide);
 				}
-				if ((transform.position.x + diffX) <= rightSide) 
+				if ((transform.position.x + diffX) <= leftSide) 
 				{
 					leftHit = true;
-					print ("too far left " + rSide);
+					print ("too far left " + leftSide);
 				}
 
 				if (boundsCenter.y >= topSide) 
@@ -341,7 +339,7 @@ public class BlockDraggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 				Vector3 v3 = new Vector3(eventData.position.x, eventData.position.y, -5);
 				v3.z = transform.position.z;
 				v3 -= offset;
-				transform.position =  new Vector3(Mathf.Clamp(v3.x, rightSide - diffX, leftSide - diffX), Mathf.Clamp(v3.y, bottomSide, topSide), -5);
+				transform.position =  new Vector3(Mathf.Clamp(v3.x, leftSide - diffX, rightSide - diffX), Mathf.Clamp(v3.y, bottomSide, topSide), -5);
 			}
 		}
 
