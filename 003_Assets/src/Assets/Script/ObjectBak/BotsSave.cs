@@ -25,7 +25,7 @@ public class BotsSave : MonoBehaviour {
 
 	}
 
-	public IEnumerator UploadBotData(List<BotSaveValues> blockSavedList, string tag) {
+	public IEnumerator UploadBotData(List<BotSaveValues> botSavedList, string tag) {
 		int uploadTry = 0;
 		string schoolDB = gManager.GetComponent<GameManager> ().schoolID;
 		string userName = gManager.GetComponent<GameManager> ().username;

@@ -31,13 +31,13 @@ public class HiddenPlatform : MonoBehaviour {
 
 			GetComponent<BoxCollider>().enabled = false;
 			Transform[] ts = GetComponentsInChildren<Transform>();
-			foreach (Transform parent in ts)
+			foreach (Transform child in ts)
 			{
 				
-				if(parent.GetComponent<SpriteRenderer>())
+				if(child.GetComponent<SpriteRenderer>())
 				{
 					
-					parent.GetComponent<SpriteRenderer>().enabled = false;
+					child.GetComponent<SpriteRenderer>().enabled = false;
 					
 				}
 				
@@ -66,13 +66,13 @@ public class HiddenPlatform : MonoBehaviour {
 
 			GetComponent<BoxCollider>().enabled = true;
 			Transform[] ts = GetComponentsInChildren<Transform>();
-			foreach (Transform parent in ts)
+			foreach (Transform child in ts)
 			{
 				
-				if(parent.GetComponent<SpriteRenderer>())
+				if(child.GetComponent<SpriteRenderer>())
 				{
 					
-					parent.GetComponent<SpriteRenderer>().enabled = true;
+					child.GetComponent<SpriteRenderer>().enabled = true;
 					
 				}
 				

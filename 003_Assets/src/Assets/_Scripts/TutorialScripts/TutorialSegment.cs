@@ -559,12 +559,12 @@ public partial class TutorialSegment : MonoBehaviour {
             if (blockCounter != 0)
             {
                 topAttached = previousBlock;
-                Transform[] totalTter = previousBlock.GetComponentsInChildren<Transform>();
-                for (int i = 0; i < totalTter.Length; i++)
+                Transform[] allChildren = previousBlock.GetComponentsInChildren<Transform>();
+                for (int i = 0; i < allChildren.Length; i++)
                 {
-                    if (totalTter[i].name == "SnapPos")
+                    if (allChildren[i].name == "SnapPos")
                     {
-                        dropPos = totalTter[i].gameObject;
+                        dropPos = allChildren[i].gameObject;
                     }
                 }
 
