@@ -17,17 +17,14 @@ public class SpawnPoint : MonoBehaviour {
 	public void CheckIfRunning()
 	{
 
-		GameObject sceneManager;
-		sceneManager = GameObject.Find("SceneManagment");
+		GameObject sceneManager = GameObject.Find("SceneManagment");
 	
 		GameObject player = sceneManager.GetComponent<SceneManagement>().activePlayer;
 
 		if(player)
 		{
 
-			int currentRespawn;
-
-			currentRespawn = player.GetComponent<ProgrammableObject>().currentRespawn;
+			int currentRespawn = player.GetComponent<ProgrammableObject>().currentRespawn;
 
 			if(sceneManager.GetComponent<SceneManagement>().respawns[currentRespawn].transform.GetChild(0).gameObject == this.gameObject)
 			{
