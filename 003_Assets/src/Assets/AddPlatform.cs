@@ -104,7 +104,7 @@ public class AddPlatform : MonoBehaviour,  IPointerClickHandler {
 
 
 
-		lastPlatform = (GameObject)newPlatform;
+		lastPlatform = newPlatform;
 		allPlatforms.Add(lastPlatform);
 
 		myParent.GetComponent<MyPrefab>().specialValue = allPlatforms.Count; //value needed for copy process
