@@ -42,16 +42,16 @@ public class CodeBlockLoad : MonoBehaviour {
 		}
 
 		for (int i = 0; i < savedBlocksSetList.Count; i++) {
-			string newString2 = savedBlocksSetList [i].blockName;  
+			string blockName = savedBlocksSetList [i].blockName;  
 			print ("loading...");
 			print (savedBlocksSetList [i].blockName);
-			Vector3 toh = new Vector3 (100f, 100f, UnityEngine.Random.Range (-100f, 100f));
-			Vector3 posize = savedBlocksSetList [i].blockPosition;
-			GameObject newBlock = Instantiate (Resources.Load ("Prefabs/" + newString2), toh, Quaternion.identity) as GameObject;
+			Vector3 spawnPos = new Vector3 (100f, 100f, UnityEngine.Random.Range (-100f, 100f));
+			Vector3 savedPos = savedBlocksSetList [i].blockPosition;
+			GameObject newBlock = Instantiate (Resources.Load ("Prefabs/" + blockName), spawnPos, Quaternion.identity) as GameObject;
 
 			newBlock.transform.SetParent (transform.parent);
 
-			newBlock.transform.localPosition = posize;
+			newBlock.transform.localPosition = savedPos;
 
 			newBlock.transform.localScale = new Vector3 (1, 1, 1);
 			newBlock.GetComponent<BlockDraggable> ().overThisPanel = transform.parent.gameObject;
