@@ -29,9 +29,9 @@ public class GoBackDelete : MonoBehaviour {
  
     void OnTriggerEnter2D() {
         GameObject panel = GameObject.Find("Switch1CodePanel");
-        Transform[] tmParents = panel.GetComponentsInChildren<Transform>();
-        for (int i = 0; i < tmParents.Length; i++) {
-            if (tmParents[i].name.Contains("Power")) {
+        Transform[] allChildren = panel.GetComponentsInChildren<Transform>();
+        for (int i = 0; i < allChildren.Length; i++) {
+            if (allChildren[i].name.Contains("Power")) {
                 canRun = true;
             }
         }

@@ -57,14 +57,14 @@ public class TextTap : MonoBehaviour {
 			mainCam.GetComponent<MainCamCode> ().inputActive = false;
 			input.SetActive (false);
 			if (transform.parent.parent != null) {
-				GameObject child = transform.parent.gameObject.transform.parent.gameObject;
-				CodeBlockCodeHolder handler = child.GetComponent<CodeBlockCodeHolder> ();
+				GameObject controlBlock = transform.parent.gameObject.transform.parent.gameObject;
+				CodeBlockCodeHolder handler = controlBlock.GetComponent<CodeBlockCodeHolder> ();
 
 				if (handler.actions != null) {
 					handler.actions.Clear ();
 				}
 
-				foreach (Transform item in child.transform) {
+				foreach (Transform item in controlBlock.transform) {
 					print ("updated value");
 
 					handler.actions.Add (new ActionBlock {
@@ -75,7 +75,7 @@ public class TextTap : MonoBehaviour {
 						
 
 					if (item.gameObject.tag == "repeat") {
-						child.GetComponent<CodeBlockDrag> ().repeatsList.Add (item.gameObject);
+						controlBlock.GetComponent<CodeBlockDrag> ().repeatsList.Add (item.gameObject);
 					}
 				}
 			}
