@@ -632,12 +632,12 @@ public class CodeBlockDrag : MonoBehaviour
     {
         fromIfTouch = ifTouch;
         int i = 0;
-        while (i < base.GetComponent<CodeBlockCodeHolder>().actions.Count)
+        while (i < GetComponent<CodeBlockCodeHolder>().actions.Count)
         {
-            string actionCall = base.GetComponent<CodeBlockCodeHolder>().actions[i].action;
-            float aFloat = base.GetComponent<CodeBlockCodeHolder>().actions[i].value;
-            string aString = base.GetComponent<CodeBlockCodeHolder>().actions[i].aString;
-            GameObject aBlock = base.GetComponent<CodeBlockCodeHolder>().actions[i].thisBlock;
+            string actionCall = GetComponent<CodeBlockCodeHolder>().actions[i].action;
+            float aFloat = GetComponent<CodeBlockCodeHolder>().actions[i].value;
+            string aString = GetComponent<CodeBlockCodeHolder>().actions[i].aString;
+            GameObject aBlock = GetComponent<CodeBlockCodeHolder>().actions[i].thisBlock;
             object[] paras = new System.Object[] { aFloat, aString, aBlock };
 
 
@@ -658,7 +658,7 @@ public class CodeBlockDrag : MonoBehaviour
             }
             else if(actionCall == "IfTouching")
             {
-                if(base.GetComponent<CodeBlockCodeHolder>().actions[i].thisBlock.GetComponent<CodeBlockDrag>().myActionChildren.Count > 0)
+                if(GetComponent<CodeBlockCodeHolder>().actions[i].thisBlock.GetComponent<CodeBlockDrag>().myActionChildren.Count > 0)
                 {
                     yield return StartCoroutine(actionCall, paras);
                 }
