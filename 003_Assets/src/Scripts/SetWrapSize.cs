@@ -80,9 +80,7 @@ public class SetWrapSize : MonoBehaviour {
 			}
 
 
-		GameObject workOnThis = null;
-
-		workOnThis = lastController;
+		GameObject workOnThis = lastController;
 
 		if(workOnThis == null){
 			workOnThis = gameObject;
@@ -130,12 +128,9 @@ public class SetWrapSize : MonoBehaviour {
 		                                              sideBar.transform.position.z);
 		
 		//set the height of the side bar to match the difference of the two below it
-		float distFromParent;
+		float distFromParent = centerFloat;
 		
-		distFromParent = centerFloat;
-		
-		RectTransform rectSideBar;
-		rectSideBar = sideBar.GetComponent<RectTransform>();
+		RectTransform rectSideBar = sideBar.GetComponent<RectTransform>();
 		rectSideBar.sizeDelta = new Vector2(rectSideBar.sizeDelta.x, distFromParent*2*ScreenScale.y);
 
 
@@ -172,13 +167,10 @@ public class SetWrapSize : MonoBehaviour {
 			                                              sideBar.transform.position.z);
 			
 			//set the height of the side bar to match the difference of the two below it
-			float distFromParent;
-
-				distFromParent = centerFloat;
+			float distFromParent = centerFloat;
 
 			
-			RectTransform rectSideBar;
-			rectSideBar = sideBar.GetComponent<RectTransform>();
+			RectTransform rectSideBar = sideBar.GetComponent<RectTransform>();
 			rectSideBar.sizeDelta = new Vector2(rectSideBar.sizeDelta.x, distFromParent*2*ScreenScale.y);
 			
 		}
