@@ -22,11 +22,9 @@ public class BlockFollow : MonoBehaviour {
 
         if (canMove) {
 
-            Vector3 newPos;
-
             Vector3 parentPos = myParent.transform.position;
 
-            newPos = new Vector3(parentPos.x, myParent.transform.position.y + 10.0f, myParent.transform.position.z);
+            Vector3 newPos = new Vector3(parentPos.x, myParent.transform.position.y + 10.0f, myParent.transform.position.z);
 
             transform.position = newPos;
 

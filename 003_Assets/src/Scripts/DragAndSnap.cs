@@ -86,8 +86,7 @@ void Update()
         if (sceneManager.GetComponent<SceneManagement>().canConnectBlocks)
         {
 
-		    Vector3 myPos;
-		    myPos = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
+		    Vector3 myPos = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
 
 		    Debug.DrawRay(myPos, transform.TransformDirection(Vector2.up) * rayLength, Color.green);
 
@@ -263,8 +262,7 @@ void Update()
 									    }
 
 									    //set any of my children to my parents controller, but not if the control exists within a differnet control
-									    Transform[] Children;
-									    Children = gameObject.GetComponentsInChildren<Transform>();
+									    Transform[] Children = gameObject.GetComponentsInChildren<Transform>();
 									    foreach (Transform child in Children)
 									    {
 										    if(child.gameObject.tag == "Action" || child.gameObject.tag == "MainControl"){

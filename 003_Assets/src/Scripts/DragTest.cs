@@ -30,8 +30,7 @@ public class DragTest : MonoBehaviour
 		GameObject parent = FindParentWithTag(gameObject, "MainControl");
 
 		if (parent != null) {
-			Transform[] Children;
-			Children = gameObject.GetComponentsInChildren<Transform>();
+			Transform[] Children = gameObject.GetComponentsInChildren<Transform>();
 			foreach (Transform child in Children) {
 				if (child.gameObject.tag == "Action") {
 					parent.GetComponent<CodeBlockDrag>().myActionChildren.Remove(child.gameObject);
@@ -47,8 +46,7 @@ public class DragTest : MonoBehaviour
 
 
 		} else {
-			Transform[] Children;
-			Children = gameObject.GetComponentsInChildren<Transform>();
+			Transform[] Children = gameObject.GetComponentsInChildren<Transform>();
 			foreach (Transform child in Children) {
 				if (child.gameObject.tag == "Action") {
 					child.gameObject.tag = "Dragging";
@@ -70,8 +68,7 @@ public class DragTest : MonoBehaviour
 	}
 
 	void OnMouseUp() {
-		Transform[] Children;
-		Children = gameObject.GetComponentsInChildren<Transform>();
+		Transform[] Children = gameObject.GetComponentsInChildren<Transform>();
 		foreach (Transform child in Children) {
 			child.gameObject.tag = "Action";
 			child.gameObject.GetComponent<BoxCollider2D> ().enabled = true;

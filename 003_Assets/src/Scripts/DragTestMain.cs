@@ -16,8 +16,7 @@ public class DragTestMain : MonoBehaviour
 	void OnMouseDown() {
 		//when we pick up a component also pick up all the children, except the control block, reset tags
 
-		Transform[] Children;
-		Children = gameObject.GetComponentsInChildren<Transform>();
+		Transform[] Children = gameObject.GetComponentsInChildren<Transform>();
 		foreach (Transform child in Children) {
 			if (child.gameObject.tag == "Action") {
 				child.gameObject.tag = "Dragging";
@@ -37,8 +36,7 @@ public class DragTestMain : MonoBehaviour
 
 	void OnMouseUp() {
 		gameObject.tag = "MainControl";
-		Transform[] Children;
-		Children = gameObject.GetComponentsInChildren<Transform>();
+		Transform[] Children = gameObject.GetComponentsInChildren<Transform>();
 		foreach (Transform child in Children) {
 			if (child.gameObject.tag == "Dragging") {
 				child.gameObject.tag = "Action";
