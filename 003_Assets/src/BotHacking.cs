@@ -139,7 +139,7 @@ public class BotHacking : MonoBehaviour {
         pointer.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         pointer.transform.position = pointerStart.position;
 
-        pointer.GetComponent<MoveTutPointer>().MovePointerTo(bot, pointer.transform.position, _pointerSpeed: 1.5f, _autoMove: false, _canClick: false);
+        pointer.GetComponent<MoveTutPointer>().MovePointerTo(bot, pointer.transform.position, speed: 1.5f, isUI: false, repeat: false);
         DisableInput(false);
         // wait until the hack panel opens
         yield return StartCoroutine(WaitForHackPanel());
@@ -157,7 +157,7 @@ public class BotHacking : MonoBehaviour {
         GetComponent<AudioSource>().Play();
         audioCount++;
        
-        pointer.GetComponent<MoveTutPointer>().MovePointerTo(code, pointer.transform.position, _pointerSpeed: 1.5f, _autoMove: false, _canClick: false);
+        pointer.GetComponent<MoveTutPointer>().MovePointerTo(code, pointer.transform.position, speed: 1.5f, isUI: false, repeat: false);
 
 
 
@@ -168,7 +168,7 @@ public class BotHacking : MonoBehaviour {
         GetComponent<AudioSource>().clip = audioClips[audioCount];
         GetComponent<AudioSource>().Play();
         audioCount++;
-        pointer.GetComponent<MoveTutPointer>().MovePointerTo(hackNumber, pointer.transform.position, _pointerSpeed: 1.5f, _autoMove: true, _canClick: false);
+        pointer.GetComponent<MoveTutPointer>().MovePointerTo(hackNumber, pointer.transform.position, speed: 1.5f, isUI: true, repeat: false);
 
 
         audioLength = GetComponent<AudioSource>().clip.length;
@@ -178,7 +178,7 @@ public class BotHacking : MonoBehaviour {
         GetComponent<AudioSource>().clip = audioClips[audioCount];
         GetComponent<AudioSource>().Play();
         audioCount++;
-        pointer.GetComponent<MoveTutPointer>().MovePointerTo(hackEnter, pointer.transform.position, _pointerSpeed: 1.5f, _autoMove: true, _canClick: false);
+        pointer.GetComponent<MoveTutPointer>().MovePointerTo(hackEnter, pointer.transform.position, speed: 1.5f, isUI: true, repeat: false);
 
         DisableInput(false);
 

@@ -48,7 +48,7 @@ public class ClickBackOnLoop : MonoBehaviour {
             GetComponent<AudioSource>().Play();
             tutorialText.SetActive(true);
             tutorialText.GetComponentInChildren<Text>().text = "Click on Switch to follow her again.";
-            aPointer.GetComponent<MoveTutPointer>().MovePointerTo(Loop, aPointer.transform.position, _pointerSpeed: 2.0f, _autoMove: false, _canClick: true);
+            aPointer.GetComponent<MoveTutPointer>().MovePointerTo(Loop, aPointer.transform.position, speed: 2.0f, isUI: false, repeat: true);
 
         }
         else {

@@ -70,16 +70,16 @@ public class MoveTutPointer : MonoBehaviour
 	}
 
 
-	public void MovePointerTo (GameObject destinationGO,Vector3 aStartPos, float _pointerSpeed, bool _autoMove, bool _canClick)
+	public void MovePointerTo (GameObject destinationGO,Vector3 aStartPos, float speed, bool isUI, bool repeat)
 	{
 		print ("move pointer called");
 		newStart = true;
 		GetComponent<CanvasGroup> ().alpha = 1;
 		receivedDestination = destinationGO;
-		receivedSpeed = _pointerSpeed;
-		receivedisUI = _autoMove;
+		receivedSpeed = speed;
+		receivedisUI = isUI;
 		receivedStart = aStartPos;
-		receivedRepeat = _canClick;
+		receivedRepeat = repeat;
 
 		transform.position = aStartPos;
 		GetComponent<CanvasGroup> ().alpha = 1;
